@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using System.Drawing;
+using System.Windows.Forms;
+
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace CampaignGenerator
+{
+    public class ImageHandler
+    {
+        public static Bitmap LoadBitmap(string filename)
+        {
+            return (Bitmap)LoadImage(filename);
+        }
+
+        /// <summary>
+        /// Converts a .dds file once to a .bmp beside it and reuses that cache afterwards. It
+        /// returns null only when the source file is missing.
+        /// </summary>
+        public static Image LoadImage(string filename)
+        {
+            if (File.Exists(filename))
+            {
+                // A name without ".dds" maps to itself, so the file is loaded directly.
+                string converted = filename.Replace(".dds", ".bmp");
+                if (!File.Exists(converted))
+                {
+                    PresentationParameters pp = new PresentationParameters();
+                    pp.EnableAutoDepthStencil = false;
+                    // XNA needs a device to decode textures, and a throwaway Panel handle supplies
+                    // the window it requires.
+                    GraphicsDevice device = new GraphicsDevice(GraphicsAdapter.DefaultAdapter,
+                                                               DeviceType.Hardware,
+                                                               new Panel().Handle,
+                                                               pp);
+                    Microsoft.Xna.Framework.Graphics.Texture2D cfd;
+                    cfd = Microsoft.Xna.Framework.Graphics.Texture2D.FromFile(device, filename);
+                    cfd.Save(converted, ImageFileFormat.Bmp);
+                    device.Dispose();
+                }
+                Bitmap sprite = new Bitmap(converted);
+                return sprite;
+            }
+            return null;
+        }
+    }
+}
