@@ -3,7 +3,6 @@ using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace CampaignGenerator
@@ -40,7 +39,7 @@ namespace CampaignGenerator
                     cfd.Save(converted, ImageFileFormat.Bmp);
                     device.Dispose();
                 }
-                Bitmap sprite = new Bitmap(converted);
+                Bitmap sprite = new Bitmap(converted.Replace('\\', '/'));
                 return sprite;
             }
             return null;

@@ -39,8 +39,8 @@ namespace CampaignGenerator
             :base(mapfile)
         {
             // The mission folder is the directory of the map file; the path must contain a
-            // backslash or Substring throws.
-            _outputfolder = mapfile.Substring(0, mapfile.LastIndexOf("\\"));
+            // separator or Substring throws.
+            _outputfolder = mapfile.Substring(0, mapfile.LastIndexOfAny(new char[] { '\\', '/' }));
             _gamefolder = gameFolder;
         }
 

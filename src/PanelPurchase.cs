@@ -130,12 +130,12 @@ namespace CampaignGenerator
 			txtMessage.Size = new System.Drawing.Size(620, 60);
 			txtMessage.TabIndex = 25;
 			btnDone.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
-			btnDone.DataBindings.Add(new System.Windows.Forms.Binding("Text", Settings.Default, "PanelPurchase_Done", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			btnDone.DataBindings.Add(new System.Windows.Forms.Binding("Text", Properties.Settings.Default, "PanelPurchase_Done", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
 			btnDone.Location = new System.Drawing.Point(530, 499);
 			btnDone.Name = "btnDone";
 			btnDone.Size = new System.Drawing.Size(104, 23);
 			btnDone.TabIndex = 0;
-			btnDone.Text = Settings.Default.PanelPurchase_Done;
+			btnDone.Text = Properties.Settings.Default.PanelPurchase_Done;
 			btnDone.UseVisualStyleBackColor = true;
 			btnDetails.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left);
 			btnDetails.Location = new System.Drawing.Point(160, 499);
@@ -201,38 +201,38 @@ namespace CampaignGenerator
 			lblUnits.TabIndex = 18;
 			lblUnits.Text = "Player Units";
 			btnAddSquad.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left);
-			btnAddSquad.DataBindings.Add(new System.Windows.Forms.Binding("Text", Settings.Default, "PanelPurchase_AddEmptySquad", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			btnAddSquad.DataBindings.Add(new System.Windows.Forms.Binding("Text", Properties.Settings.Default, "PanelPurchase_AddEmptySquad", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
 			btnAddSquad.Location = new System.Drawing.Point(14, 266);
 			btnAddSquad.Name = "btnAddSquad";
 			btnAddSquad.Size = new System.Drawing.Size(300, 23);
 			btnAddSquad.TabIndex = 31;
-			btnAddSquad.Text = Settings.Default.PanelPurchase_AddEmptySquad;
+			btnAddSquad.Text = Properties.Settings.Default.PanelPurchase_AddEmptySquad;
 			btnAddSquad.UseVisualStyleBackColor = true;
 			btnAddSquad.Click += new System.EventHandler(btnAddSquad_Click);
 			lblDragDrop.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left);
-			lblDragDrop.DataBindings.Add(new System.Windows.Forms.Binding("Text", Settings.Default, "PanelPurchase_DragDropInstructions", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			lblDragDrop.DataBindings.Add(new System.Windows.Forms.Binding("Text", Properties.Settings.Default, "PanelPurchase_DragDropInstructions", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
 			lblDragDrop.Location = new System.Drawing.Point(11, 246);
 			lblDragDrop.Name = "lblDragDrop";
 			lblDragDrop.Size = new System.Drawing.Size(303, 19);
 			lblDragDrop.TabIndex = 30;
-			lblDragDrop.Text = Settings.Default.PanelPurchase_DragDropInstructions;
+			lblDragDrop.Text = Properties.Settings.Default.PanelPurchase_DragDropInstructions;
 			btnDisband.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left);
-			btnDisband.DataBindings.Add(new System.Windows.Forms.Binding("Text", Settings.Default, "PanelPurchase_Disband", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			btnDisband.DataBindings.Add(new System.Windows.Forms.Binding("Text", Properties.Settings.Default, "PanelPurchase_Disband", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
 			btnDisband.Location = new System.Drawing.Point(14, 499);
 			btnDisband.Name = "btnDisband";
 			btnDisband.Size = new System.Drawing.Size(140, 23);
 			btnDisband.TabIndex = 21;
-			btnDisband.Text = Settings.Default.PanelPurchase_Disband;
+			btnDisband.Text = Properties.Settings.Default.PanelPurchase_Disband;
 			btnDisband.UseVisualStyleBackColor = true;
 			btnDisband.Click += new System.EventHandler(btnDisband_Click);
 			lblPool.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			lblPool.AutoSize = true;
-			lblPool.DataBindings.Add(new System.Windows.Forms.Binding("Text", Settings.Default, "PanelPurchase_ForcePool", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			lblPool.DataBindings.Add(new System.Windows.Forms.Binding("Text", Properties.Settings.Default, "PanelPurchase_ForcePool", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
 			lblPool.Location = new System.Drawing.Point(328, 75);
 			lblPool.Name = "lblPool";
 			lblPool.Size = new System.Drawing.Size(58, 13);
 			lblPool.TabIndex = 19;
-			lblPool.Text = Settings.Default.PanelPurchase_ForcePool;
+			lblPool.Text = Properties.Settings.Default.PanelPurchase_ForcePool;
 			contextMenuPurchase.Name = "contextMenuPurchase";
 			contextMenuPurchase.Size = new System.Drawing.Size(61, 4);
 			base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
@@ -917,7 +917,7 @@ namespace CampaignGenerator
 						}
 						if (File.Exists(path))
 						{
-							Bitmap image = new Bitmap(path);
+							Bitmap image = new Bitmap(path.Replace('\\', '/'));
 							picturebox.Image = image;
 						}
 						textbox.Text = entityTypeFromType.description.TrimEnd() + formatDatesofService(entityTypeFromType);
@@ -938,7 +938,7 @@ namespace CampaignGenerator
 					}
 					if (File.Exists(text))
 					{
-						Bitmap image2 = new Bitmap(text);
+						Bitmap image2 = new Bitmap(text.Replace('\\', '/'));
 						picturebox.Image = image2;
 					}
 					textbox.Text = entityType.description.TrimEnd() + formatDatesofService(entityType);
@@ -1135,7 +1135,7 @@ namespace CampaignGenerator
 				}
 				if (File.Exists(text2))
 				{
-					Bitmap image = new Bitmap(text2);
+					Bitmap image = new Bitmap(text2.Replace('\\', '/'));
 					picPool.Image = image;
 				}
 				txtPool.Text = entityTypeFromName.description.TrimEnd() + formatDatesofService(entityTypeFromName);
@@ -1147,7 +1147,7 @@ namespace CampaignGenerator
 				string path = Application.StartupPath + "\\" + entityTypeFromName.picture;
 				if (File.Exists(path))
 				{
-					Bitmap image2 = new Bitmap(path);
+					Bitmap image2 = new Bitmap(path.Replace('\\', '/'));
 					picPool.Image = image2;
 				}
 				txtPool.Text = entityTypeFromName.description.TrimEnd() + formatDatesofService(entityTypeFromName);
@@ -1157,7 +1157,7 @@ namespace CampaignGenerator
 				string text3 = Application.StartupPath + "\\icon\\AirSupport.jpg";
 				if (File.Exists(text3))
 				{
-					Bitmap image3 = new Bitmap(text3);
+					Bitmap image3 = new Bitmap(text3.Replace('\\', '/'));
 					picPool.Image = image3;
 				}
 				txtPool.Text = text;

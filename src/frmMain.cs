@@ -170,7 +170,7 @@ namespace CampaignGenerator
             {
                 Logger.WriteToLog("Loading icons");
                 imgList.ImageSize = new Size(26, 13);
-                System.Drawing.Bitmap noicon = new System.Drawing.Bitmap(Application.StartupPath + @"\icon\_noicon.jpg");
+                System.Drawing.Bitmap noicon = new System.Drawing.Bitmap((Application.StartupPath + @"\icon\_noicon.jpg").Replace('\\', '/'));
                 imgList.Images.Add("default", (Image)noicon);
 
                 imgList.ColorDepth = ColorDepth.Depth32Bit;
