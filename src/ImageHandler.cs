@@ -39,7 +39,9 @@ namespace CampaignGenerator
                     cfd.Save(converted, ImageFileFormat.Bmp);
                     device.Dispose();
                 }
-                Bitmap sprite = new Bitmap(converted.Replace('\\', '/'));
+                // Copied into memory: under Mono, libgdiplus crashes when a bitmap read from a file is
+                // drawn on and then rotated, as PanelMission does.
+                Bitmap sprite = new Bitmap(new Bitmap(converted.Replace('\\', '/')));
                 return sprite;
             }
             return null;

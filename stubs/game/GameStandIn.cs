@@ -35,7 +35,7 @@ namespace GameStandIn
         /// <summary>
         /// Zips the files kept beside this program into resource/game.pak, makes the mod's mission
         /// and environment folders and a save folder, and enters the game folder in the registry
-        /// under the given display name.
+        /// under the given display name, unless that is null.
         /// </summary>
         public static void Install(string gamefolder, string displayName)
         {
@@ -61,6 +61,10 @@ namespace GameStandIn
             File.WriteAllText(Path.Combine(mission, "0.mi"), "{mission\n}\n");
             Directory.CreateDirectory(Path.Combine(gamefolder, EnvironmentFolder));
             Directory.CreateDirectory(Path.Combine(gamefolder, "save"));
+            if (displayName == null)
+            {
+                return;
+            }
             using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(UninstallKey))
             {
                 key.SetValue("DisplayName", displayName);
