@@ -15,11 +15,6 @@ namespace CampaignGenerator.Tests
             return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, arguments);
         }
 
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true)[0];
-        }
-
         private static TreeNode Node(TreeView tree, string text)
         {
             foreach (TreeNode node in tree.Nodes)
@@ -34,7 +29,7 @@ namespace CampaignGenerator.Tests
 
         private static void Procure(PanelPurchase panel, string name)
         {
-            foreach (ListViewItem item in Find<ListView>(panel, "listViewPool").Items)
+            foreach (ListViewItem item in ProgramFolder.Find<ListView>(panel, "listViewPool").Items)
             {
                 if (item.Text == name)
                 {
@@ -42,7 +37,7 @@ namespace CampaignGenerator.Tests
                     item.Selected = true;
                 }
             }
-            Find<Button>(panel, "btnProcure").PerformClick();
+            ProgramFolder.Find<Button>(panel, "btnProcure").PerformClick();
         }
 
         /// <summary>
@@ -92,11 +87,11 @@ namespace CampaignGenerator.Tests
             PanelPurchase panel = new PanelPurchase(campaign, missiondata, "", new ImageList(), true);
             host.Controls.Add(panel);
             host.Show();
-            TreeView tree = Find<TreeView>(panel, "treeUnits");
+            TreeView tree = ProgramFolder.Find<TreeView>(panel, "treeUnits");
 
             Procure(panel, "Northland Medium Tank");
             Procure(panel, "Northland Rifle Squad");
-            Find<Button>(panel, "btnAddSquad").PerformClick();
+            ProgramFolder.Find<Button>(panel, "btnAddSquad").PerformClick();
             tree.SelectedNode = Node(tree, "Squad(0)");
             ToolStripMenuItem add = (ToolStripMenuItem)((ContextMenuStrip)panel.GetType().GetField("contextMenuPurchase", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel)).Items[0];
             foreach (ToolStripItem item in add.DropDownItems)
@@ -111,7 +106,7 @@ namespace CampaignGenerator.Tests
             Drop(tree, tank.Nodes[0], Node(tree, "Squad(1)"));
             Drop(tree, Node(tree, "Squad(2)").Nodes[0], Node(tree, "Northland Medium Tank"));
             tree.SelectedNode = Node(tree, "Squad(5)");
-            Find<Button>(panel, "btnInventory").PerformClick();
+            ProgramFolder.Find<Button>(panel, "btnInventory").PerformClick();
 
             EntityManager entities = missiondata.getEntityManager();
             Entity vehicle = entities.getEntity(0);
@@ -166,7 +161,7 @@ namespace CampaignGenerator.Tests
             missiondata.AddNewUnits();
             missiondata.PositionEntities();
             PanelMission panel = new PanelMission(ProgramFolder.LoadMaps(), operation, missiondata, campaign.getMissionBriefing(), new ImageList());
-            TreeView tree = Find<TreeView>(panel, "treeUnits");
+            TreeView tree = ProgramFolder.Find<TreeView>(panel, "treeUnits");
             tree.SelectedNode = tree.Nodes[0];
             FieldInfo[] area = { typeof(PanelMission).GetField("_x1", BindingFlags.NonPublic | BindingFlags.Instance),
                 typeof(PanelMission).GetField("_y2", BindingFlags.NonPublic | BindingFlags.Instance) };

@@ -32,11 +32,6 @@ namespace CampaignGenerator.Tests
             return campaign;
         }
 
-        private static MapThumbnail MapAt(Operation operation, int x, int y)
-        {
-            return operation.getMapThumbnail(operation.getMapIndexByPosition(new Point(x, y)));
-        }
-
         [Fact]
         public void WonBattle_TakesTheMap_AndOnlyTheSurvivorsComeBack()
         {
@@ -46,7 +41,7 @@ namespace CampaignGenerator.Tests
             Assert.False(campaign.GenerateNewMissionAndCalculateVictory());
 
             Assert.StartsWith("Victory at Hill 112!", campaign.Message);
-            Assert.Equal(0, MapAt(campaign.CurrentOperation, 1, 0).Owner);
+            Assert.Equal(0, ProgramFolder.MapAt(campaign.CurrentOperation, 1, 0).Owner);
             Assert.Equal(new Point(1, 0), ProgramFolder.FindUnit(campaign.CurrentOperation, "1st Battalion").Position);
             Assert.Equal(1, campaign.Trend);
             Assert.Equal(200, campaign.Currency);
@@ -69,7 +64,7 @@ namespace CampaignGenerator.Tests
             Assert.False(campaign.GenerateNewMissionAndCalculateVictory());
 
             Assert.StartsWith("Defeat at Hill 112.", campaign.Message);
-            Assert.Equal(1, MapAt(campaign.CurrentOperation, 1, 0).Owner);
+            Assert.Equal(1, ProgramFolder.MapAt(campaign.CurrentOperation, 1, 0).Owner);
             Assert.Equal(new Point(0, 0), ProgramFolder.FindUnit(campaign.CurrentOperation, "1st Battalion").Position);
             Assert.Equal("Northland", campaign.CurrentOperation.Players[0].Nation.Name);
             EntityManager entities = campaign.MissionData.getEntityManager();

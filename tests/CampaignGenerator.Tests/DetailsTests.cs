@@ -5,11 +5,6 @@ namespace CampaignGenerator.Tests
 {
     public class DetailsTests
     {
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true)[0];
-        }
-
         [Fact]
         public void Details_RefuelSpendsPointsOnlyWhenFuelIsLowAndThePointsSuffice_AndSetsTheCamouflage()
         {
@@ -22,12 +17,12 @@ namespace CampaignGenerator.Tests
 
             frmDetails details = new frmDetails(tank, type, frmDetails.RefuelCost + 5);
             details.Show();
-            Find<Button>(details, "btnRefuel").PerformClick();
-            Find<Button>(details, "btnRefuel").PerformClick();
-            Find<ComboBox>(details, "cboCamouflage").SelectedItem = "2";
+            ProgramFolder.Find<Button>(details, "btnRefuel").PerformClick();
+            ProgramFolder.Find<Button>(details, "btnRefuel").PerformClick();
+            ProgramFolder.Find<ComboBox>(details, "cboCamouflage").SelectedItem = "2";
             frmDetails poor = new frmDetails(poorTank, type, frmDetails.RefuelCost - 1);
             poor.Show();
-            Find<Button>(poor, "btnRefuel").PerformClick();
+            ProgramFolder.Find<Button>(poor, "btnRefuel").PerformClick();
 
             Assert.Equal(5, details.getCurrency());
             Assert.Equal(-1.0F, details.getEntity().FuelBag);

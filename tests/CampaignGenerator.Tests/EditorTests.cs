@@ -10,11 +10,6 @@ namespace CampaignGenerator.Tests
 {
     public class EditorTests
     {
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true)[0];
-        }
-
         [Fact]
         public void OperationEditor_SavesATemplateThatLoadsAsTheSameOperation()
         {
@@ -23,21 +18,21 @@ namespace CampaignGenerator.Tests
             frmOperationEditor editor = new frmOperationEditor(ProgramFolder.LoadMaps(), ProgramFolder.LoadNations());
             editor.Show();
             typeof(frmOperationEditor).GetMethod("ShowTemplate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { template });
-            Find<ComboBox>(editor, "cboMap").SelectedItem = "sea";
-            Find<ComboBox>(editor, "cboRotate").SelectedIndex = 3;
-            Find<CheckBox>(editor, "chkSupply").Checked = false;
-            Find<NumericUpDown>(editor, "numVictoryPoints").Value = 25;
-            Find<TextBox>(editor, "txtLabel").Text = "Ford";
-            Find<TextBox>(editor, "txtUnitName").Text = "Scouts";
-            Find<TextBox>(editor, "txtOverlay").Text = "recon";
-            Find<ComboBox>(editor, "cboUnitOwner").SelectedIndex = 1;
-            Find<Button>(editor, "btnAddUnit").PerformClick();
+            ProgramFolder.Find<ComboBox>(editor, "cboMap").SelectedItem = "sea";
+            ProgramFolder.Find<ComboBox>(editor, "cboRotate").SelectedIndex = 3;
+            ProgramFolder.Find<CheckBox>(editor, "chkSupply").Checked = false;
+            ProgramFolder.Find<NumericUpDown>(editor, "numVictoryPoints").Value = 25;
+            ProgramFolder.Find<TextBox>(editor, "txtLabel").Text = "Ford";
+            ProgramFolder.Find<TextBox>(editor, "txtUnitName").Text = "Scouts";
+            ProgramFolder.Find<TextBox>(editor, "txtOverlay").Text = "recon";
+            ProgramFolder.Find<ComboBox>(editor, "cboUnitOwner").SelectedIndex = 1;
+            ProgramFolder.Find<Button>(editor, "btnAddUnit").PerformClick();
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
 
             new FileHandlerXML(file).WriteOperationTemplate(template);
 
             OperationTemplate read = campaign.getOperationTemplate(file);
-            Assert.Equal(new Size(460, 460), Find<ScrollPictureBox>(editor, "picOperation").Image.Size);
+            Assert.Equal(new Size(460, 460), ProgramFolder.Find<ScrollPictureBox>(editor, "picOperation").Image.Size);
             Assert.Equal(template.Name, read.Name);
             Assert.Equal(template.Startdate, read.Startdate);
             Assert.Equal(template.Enddate, read.Enddate);

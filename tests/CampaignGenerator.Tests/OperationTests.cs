@@ -16,11 +16,6 @@ namespace CampaignGenerator.Tests
             return campaign.CurrentOperation;
         }
 
-        private static MapThumbnail MapAt(Operation operation, int x, int y)
-        {
-            return operation.getMapThumbnail(operation.getMapIndexByPosition(new Point(x, y)));
-        }
-
         private static void Mouse(Control control, string handler, int x, int y)
         {
             MethodInfo method = typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance);
@@ -82,13 +77,13 @@ namespace CampaignGenerator.Tests
         public void Supply_ReachesAMapOnlyThroughMapsOfItsOwner()
         {
             Operation operation = NewOperation("CoastalPush.xml");
-            MapThumbnail town = MapAt(operation, 0, 1);
+            MapThumbnail town = ProgramFolder.MapAt(operation, 0, 1);
 
             Assert.True(operation.IsInSupply(town));
             Assert.True(operation.IsPlayerInSupply());
-            MapAt(operation, 0, 0).Owner = 1;
+            ProgramFolder.MapAt(operation, 0, 0).Owner = 1;
             Assert.False(operation.IsInSupply(town));
-            Assert.True(operation.IsInSupply(MapAt(operation, 2, 2)));
+            Assert.True(operation.IsInSupply(ProgramFolder.MapAt(operation, 2, 2)));
         }
 
         [Fact]

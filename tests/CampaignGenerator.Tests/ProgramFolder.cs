@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Drawing;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -94,6 +96,16 @@ namespace CampaignGenerator.Tests
             campaign.Currency = 100;
             campaign.CurrentOperationTemplate = campaign.getOperationTemplate(Path.Combine(Folder, "Operations/" + template));
             return campaign;
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true)[0];
+        }
+
+        public static MapThumbnail MapAt(Operation operation, int x, int y)
+        {
+            return operation.getMapThumbnail(operation.getMapIndexByPosition(new Point(x, y)));
         }
 
         public static Unit FindUnit(Operation operation, string name)
