@@ -655,7 +655,6 @@ namespace CampaignGenerator
         public int Trend
         {
             get { return _trend; }
-            set { _trend = value; }
         }
 
         public int MaxPlayerUnits
