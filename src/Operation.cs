@@ -112,7 +112,10 @@ namespace CampaignGenerator
 
         /// <summary>
         /// Moves the unit to an orthogonal neighbour of the map it started the turn on, unless that
-        /// is sea, or back to that map. Any other position leaves the unit where it is.
+        /// is sea, or back to that map. A unit with no map of the other side next to it may instead
+        /// march through the maps of its side that join its own and attack a map of the other side
+        /// next to one of them: it then attacks from that map. Any other position leaves the unit
+        /// where it is.
         /// </summary>
         public void moveUnitTo(Unit unit, Point position)
         {
@@ -125,7 +128,40 @@ namespace CampaignGenerator
             if (distance == 0 || (distance == 1 && !target.Sea))
             {
                 unit.Position = position;
+                return;
             }
+            MapThumbnail origin = unit.getMapOfOrigin(this);
+            if (target.Sea || target.Owner == unit.Owner || origin.Owner != unit.Owner || hasEnemyNext(origin))
+            {
+                return;
+            }
+            foreach (MapThumbnail map in _maps)
+            {
+                map.SupplyZoneIndex = -1;
+            }
+            List<MapThumbnail> zone = new List<MapThumbnail>();
+            origin.GetSupplyZone(_maps, 0, zone);
+            foreach (MapThumbnail map in zone)
+            {
+                if (!map.Sea && map.GetAdjacentMapThumbnails(_maps).Contains(target))
+                {
+                    unit.Origin = map.Position;
+                    unit.Position = position;
+                    return;
+                }
+            }
+        }
+
+        private bool hasEnemyNext(MapThumbnail map)
+        {
+            foreach (MapThumbnail neighbour in map.GetAdjacentMapThumbnails(_maps))
+            {
+                if (neighbour.Owner != map.Owner && !neighbour.Sea)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>

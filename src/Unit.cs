@@ -5,8 +5,8 @@ namespace CampaignGenerator
 {
     /// <summary>
     /// A unit on the operation map. Position is the map it stands on or moves to this turn, Origin
-    /// the map it started the turn on. Owner 0 is the player's side and 1 the computer's; Player
-    /// marks the player's own unit, which fights the battles.
+    /// the map it started the turn on, or attacks from after a march. Owner 0 is the player's side
+    /// and 1 the computer's; Player marks the player's own unit, which fights the battles.
     /// </summary>
     [Serializable]
     public class Unit

@@ -74,6 +74,25 @@ namespace CampaignGenerator.Tests
         }
 
         [Fact]
+        public void AUnitWithNoEnemyMapNextToIt_MarchesThroughItsSidesMapsIntoABattle()
+        {
+            Campaign campaign = ProgramFolder.NewCampaign(ProgramFolder.LoadSettings(), "CoastalPush.xml", new DateTime(1942, 3, 1));
+            campaign.GenerateNewMissionAndCalculateVictory();
+            Operation operation = campaign.CurrentOperation;
+            Unit own = ProgramFolder.FindUnit(operation, "Task Force");
+            operation.DeployUnits();
+
+            operation.moveUnitTo(own, new Point(2, 2));
+            Assert.True(own.IsHalted);
+            operation.moveUnitTo(own, new Point(1, 1));
+            operation.ResolveDoubleAttacks();
+
+            Assert.Null(campaign.AddMap());
+            Assert.Same(own, operation.getAttacker());
+            Assert.Equal(Map.Left, campaign.MissionData.getFirstPlayer().Edge);
+        }
+
+        [Fact]
         public void Supply_ReachesAMapOnlyThroughMapsOfItsOwner()
         {
             Operation operation = NewOperation("CoastalPush.xml");
