@@ -134,7 +134,12 @@ namespace CampaignGenerator
         public void GenerateNewOperation()
         {
             _currentoperation = new Operation(_currentoperationtemplate, getOperationPlayers());
-            _message = "Operation " + _currentoperationtemplate.Name + " begins.";
+            // Keeps the end of the last operation, if any, before this one's start.
+            if (_message != null)
+            {
+                _message += Environment.NewLine;
+            }
+            _message += "Operation " + _currentoperationtemplate.Name + " begins.";
             NewMissionData();
         }
 
@@ -650,11 +655,6 @@ namespace CampaignGenerator
         {
             get { return _currency; }
             set { _currency = value; }
-        }
-
-        public int Trend
-        {
-            get { return _trend; }
         }
 
         public int MaxPlayerUnits

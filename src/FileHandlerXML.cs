@@ -158,6 +158,11 @@ namespace CampaignGenerator
                 {
                     map.Region = node["region"].InnerText;
                 }
+                // A map without zones has none at all (Zones null), as the map editor expects.
+                if (node.SelectNodes("zone").Count == 0)
+                {
+                    map.Zones = null;
+                }
                 foreach (XmlNode zoneNode in node.SelectNodes("zone"))
                 {
                     Zone zone = new Zone(zoneNode.InnerText);

@@ -45,7 +45,7 @@ namespace CampaignGenerator
                 details = entityType.description.TrimEnd() + Environment.NewLine + Environment.NewLine;
                 if (entityType.picture != null && File.Exists(Path.Combine(Application.StartupPath, entityType.picture)))
                 {
-                    picUnit.Image = new Bitmap(Path.Combine(Application.StartupPath, entityType.picture));
+                    picUnit.Image = new Bitmap(Path.Combine(Application.StartupPath, entityType.picture).Replace('\\', '/'));
                 }
                 string[] texnumbers = entityType.getTexNumbers();
                 if (texnumbers != null)

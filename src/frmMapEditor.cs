@@ -524,7 +524,7 @@ namespace CampaignGenerator
                 if (_map.Region != null && _map.Region != string.Empty)
                 {
                     //Removes all the old checks
-                    foreach (int ind in lstRegion.CheckedIndices)
+                    foreach (int ind in new System.Collections.ArrayList(lstRegion.CheckedIndices))
                     {
                         lstRegion.SetItemCheckState(ind, CheckState.Unchecked);
                     }

@@ -136,6 +136,12 @@ namespace CampaignGenerator
         /// </summary>
         private void btnSave_Click(object sender, EventArgs e)
         {
+            // The campaign panel lists only templates with a name.
+            if (txtName.Text == string.Empty)
+            {
+                MessageBox.Show("Give the operation a name before saving it.", "Save Failed");
+                return;
+            }
             _template.Name = txtName.Text;
             _template.Startdate = dtpStart.Value.Date;
             _template.Enddate = dtpEnd.Value.Date;
@@ -234,10 +240,9 @@ namespace CampaignGenerator
             {
                 return;
             }
-            Point pixel = new Point(e.X - picOperation.AutoScrollPosition.X, e.Y - picOperation.AutoScrollPosition.Y);
             foreach (MapThumbnail map in _template.Maps)
             {
-                if (map.IsAt(pixel))
+                if (map.IsAt(e.Location))
                 {
                     SelectMap(map);
                     return;

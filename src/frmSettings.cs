@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
 
-
 namespace CampaignGenerator
 {
     public partial class frmSettings : Form

@@ -147,7 +147,7 @@ namespace GameStandIn
                 bool kept = (block.StartsWith("{Link ") || block.StartsWith("{Inventory ")) && Belongs(units, Word(block, 1)) && !dead.Contains(Word(block, 1));
                 if (survivor && block.StartsWith("{Entity ") && !block.Contains("{FuelBag"))
                 {
-                    string chassis = "\t{Chassis\n\t\t{FuelBag\n\t\t\t{Remain 0.5}\n\t\t}\n\t}\n}";
+                    string chassis = "\t{Chassis\n\t\t\t{FuelBag\n\t\t\t\t{Remain 0.5}\n\t\t\t}\n\t\t}\n\t}";
                     save.Append(block.Substring(0, block.LastIndexOf('}')) + chassis + "\n");
                 }
                 else if (survivor || kept || block.StartsWith("{Squad"))

@@ -149,6 +149,10 @@ namespace CampaignGenerator.Tests
         public void Mission_PlacesAUnitInTheSetupArea_AndDoneWritesTheBattleAndTheSave()
         {
             Settings settings = ProgramFolder.LoadSettings();
+            string environment = Path.Combine(ProgramFolder.Game, "mods/Campaign/resource/set/environment/single/DCG/DCGmission/DCGenvironment.set");
+            string mapnet = Path.Combine(ProgramFolder.MissionFolder, "map.net");
+            File.Delete(environment);
+            File.Delete(mapnet);
             Campaign campaign = FirstBattle(settings);
             MissionData missiondata = campaign.MissionData;
             EntityManager entities = missiondata.getEntityManager();
@@ -178,8 +182,8 @@ namespace CampaignGenerator.Tests
             Assert.Contains("{Link " + entities.getEntity(1).getHexString() + " {" + entities.getEntity(0).getHexString() + " \"driver\"}}", mission);
             Assert.DoesNotContain("{Id 1}", mission);
             Assert.Contains("{Time " + missiondata.Time + "}", mission);
-            Assert.True(File.Exists(Path.Combine(ProgramFolder.Game, "mods/Campaign/resource/set/environment/single/DCG/DCGmission/DCGenvironment.set")));
-            Assert.True(File.Exists(Path.Combine(ProgramFolder.MissionFolder, "map.net")));
+            Assert.True(File.Exists(environment));
+            Assert.True(File.Exists(mapnet));
             Campaign loaded = (Campaign)Serialization.Deserialize(Path.Combine(ProgramFolder.Folder, "Save/Campaign.dat"));
             Assert.Equal(new Point(1, 0), ProgramFolder.FindUnit(loaded.CurrentOperation, "1st Battalion").Position);
             File.Delete(Path.Combine(ProgramFolder.Folder, "Save/Campaign.dat"));

@@ -43,7 +43,7 @@ namespace CampaignGenerator.Tests
             Assert.StartsWith("Victory at Hill 112!", campaign.Message);
             Assert.Equal(0, ProgramFolder.MapAt(campaign.CurrentOperation, 1, 0).Owner);
             Assert.Equal(new Point(1, 0), ProgramFolder.FindUnit(campaign.CurrentOperation, "1st Battalion").Position);
-            Assert.Equal(1, campaign.Trend);
+            Assert.Equal(1, campaign.MissionData.Trend);
             Assert.Equal(200, campaign.Currency);
             Assert.Equal(0, campaign.MissionData.getEntityManager().getVehicleCount());
             Assert.Equal(1, campaign.MissionData.getSquadManager().getCountExcludingCrews());
@@ -110,6 +110,7 @@ namespace CampaignGenerator.Tests
 
             campaign.CurrentOperationTemplate = campaign.getOperationTemplate(Path.Combine(ProgramFolder.Folder, "Operations/CoastalPush.xml"));
             campaign.GenerateNewOperation();
+            Assert.StartsWith("Victory at Old Town!" + Environment.NewLine + "Operation Bridgehead is over." + Environment.NewLine + "Operation Coastal Push begins.", campaign.Message);
             Assert.Equal(9, campaign.CurrentOperation.MapCount);
             Assert.Equal("north_tank", campaign.MissionData.getEntityManager().getEntity(0).Type);
             Assert.Equal(10, campaign.MissionData.getEntityManager().getCount());

@@ -112,7 +112,7 @@ namespace CampaignGenerator.Tests
         }
 
         [Fact]
-        public void MapDataEditor_ShowsTheMinimap_AndSavesZoneCategoryRegionsAndSeason()
+        public void MapDataEditor_ShowsTheMinimap_AndSavesCategoryRegionsAndSeason_ButNoZoneThatWasOnlyLookedAt()
         {
             string maps = TempCopy(Path.Combine(ProgramFolder.Folder, "Maps.xml"));
             MapManager mapmanager = new MapManager(ProgramFolder.MissionFolder + "\\map", ProgramFolder.Game, new List<string>());
@@ -123,12 +123,14 @@ namespace CampaignGenerator.Tests
             ComboBox cboSeason = (ComboBox)editor.Controls.Find("cboSeason", true)[0];
             CheckedListBox lstRegion = (CheckedListBox)editor.Controls.Find("lstRegion", true)[0];
             ScrollPictureBox picMission = (ScrollPictureBox)editor.Controls.Find("picMission", true)[0];
+            ListBox lstEdge = (ListBox)editor.Controls.Find("lstEdge", true)[0];
 
             cboSelectMap.SelectedItem = "map/single/farmland/map";
             cboCategory.SelectedItem = "Town";
             cboSeason.SelectedItem = "Summer";
             lstRegion.SetItemChecked(lstRegion.Items.IndexOf("North Africa"), true);
             lstRegion.SelectedIndex = 0;
+            lstEdge.SelectedIndex = Map.Top;
 
             Map map = mapmanager.getMap("map/single/farmland/map");
             Assert.NotNull(picMission.Image);
@@ -143,7 +145,7 @@ namespace CampaignGenerator.Tests
             Assert.Equal(3, read.Category);
             Assert.Equal(3, read.Season);
             Assert.Equal("2,3", read.Region);
-            Assert.Equal(map.getZone(Map.Left).ToString(), read.getZone(Map.Left).ToString());
+            Assert.Null(read.Zones);
             editor.Dispose();
         }
     }
