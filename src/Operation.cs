@@ -135,13 +135,7 @@ namespace CampaignGenerator
             {
                 return;
             }
-            foreach (MapThumbnail map in _maps)
-            {
-                map.SupplyZoneIndex = -1;
-            }
-            List<MapThumbnail> zone = new List<MapThumbnail>();
-            origin.GetSupplyZone(_maps, 0, zone);
-            foreach (MapThumbnail map in zone)
+            foreach (MapThumbnail map in getSupplyZone(origin))
             {
                 if (!map.Sea && map.GetAdjacentMapThumbnails(_maps).Contains(target))
                 {
@@ -193,13 +187,7 @@ namespace CampaignGenerator
             {
                 return true;
             }
-            foreach (MapThumbnail map in _maps)
-            {
-                map.SupplyZoneIndex = -1;
-            }
-            List<MapThumbnail> supplyZone = new List<MapThumbnail>();
-            thumbnail.GetSupplyZone(_maps, 0, supplyZone);
-            foreach (MapThumbnail map in supplyZone)
+            foreach (MapThumbnail map in getSupplyZone(thumbnail))
             {
                 if (map.Supply)
                 {
@@ -207,6 +195,20 @@ namespace CampaignGenerator
                 }
             }
             return false;
+        }
+
+        /// <summary>
+        /// The maps of the thumbnail's owner that join it through maps of that owner.
+        /// </summary>
+        private List<MapThumbnail> getSupplyZone(MapThumbnail thumbnail)
+        {
+            foreach (MapThumbnail map in _maps)
+            {
+                map.SupplyZoneIndex = -1;
+            }
+            List<MapThumbnail> supplyZone = new List<MapThumbnail>();
+            thumbnail.GetSupplyZone(_maps, 0, supplyZone);
+            return supplyZone;
         }
 
         public bool IsPlayerInSupply()
