@@ -46,7 +46,8 @@ namespace CampaignGenerator
    PanelPurchase.fillUnitTree(this.treeUnits, _missiondata);
 
    displayMaps();
-   this.txtMessage.Text = message;
+   // Set once the text box has its handle: text set before it wraps at the box's default width under Mono.
+   this.Load += delegate { this.txtMessage.Text = message; };
 
   }
 

@@ -274,7 +274,8 @@ namespace CampaignGenerator
 			fillUnitTree(treeUnits, _missiondata);
 			listViewPool.SmallImageList = imagelist;
 			fillForcePool();
-			txtMessage.Text = message;
+			// Set once the text box has its handle: text set before it wraps at the box's default width under Mono.
+			Load += delegate { txtMessage.Text = message; };
 			if (!inSupply)
 			{
 				btnDetails.Enabled = false;

@@ -545,6 +545,8 @@ namespace CampaignGenerator
             StatusStrip bar = StatusBar;
             Controls.Clear();
             Controls.Add(bar);
+            // Added before it is sized, so that its controls are laid out with their handles (Mono).
+            Controls.Add(control);
 
             int borderWidth = Width - ClientSize.Width;
             int borderHeight = Height - ClientSize.Height;
@@ -557,7 +559,6 @@ namespace CampaignGenerator
             control.Height = ClientSize.Height - StatusBar.Height;
             control.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 
-            Controls.Add(control);
             this.ResumeLayout();
         }
     }
