@@ -277,9 +277,9 @@ namespace CampaignGenerator
                         }
                     }
                 }
-                // Moving to the next line resets the column, and the search there again starts one
-                // column past it.
-                findStart.pos = 0;
+                // Moving to the next line searches it from its first column: the search starts one
+                // past pos.
+                findStart.pos = -1;
                 findStart.line = findStart.line + 1;
             }
             findStart.line = -1;

@@ -31,69 +31,81 @@ namespace CampaignGenerator
         /// </summary>
         public static void ReadAllMaps(MapManager mapmanager, string gamefolder, List<string> pakfiles, string outputfolder) {
             ZipFile zipFile = new ZipFile(gamefolder + pakfiles[0]);
-            Enumeration iterator = zipFile.entries();
-            while (iterator.hasMoreElements()) {
-                ZipEntry entry = (ZipEntry)iterator.nextElement();
-                string filename = entry.getName();
-                if (filename.EndsWith("/map")) {
-                    // Every map goes to the same temporary path and overwrites the previous one,
-                    // so each Map must finish LoadMap before the next entry is extracted.
-                    ExtractFile(zipFile, filename, outputfolder + @"\map");
-                    Map map = new Map(outputfolder + @"\map", gamefolder, pakfiles);
-                    map.MapFilename = filename;
-                    map.LoadMap();
-                    mapmanager.AddMap(map);
+            try {
+                Enumeration iterator = zipFile.entries();
+                while (iterator.hasMoreElements()) {
+                    ZipEntry entry = (ZipEntry)iterator.nextElement();
+                    string filename = entry.getName();
+                    if (filename.EndsWith("/map")) {
+                        // Every map goes to the same temporary path and overwrites the previous one,
+                        // so each Map must finish LoadMap before the next entry is extracted.
+                        ExtractFile(zipFile, filename, outputfolder + @"\map");
+                        Map map = new Map(outputfolder + @"\map", gamefolder, pakfiles);
+                        map.MapFilename = filename;
+                        map.LoadMap();
+                        mapmanager.AddMap(map);
+                    }
                 }
             }
-            zipFile.close();
+            finally {
+                zipFile.close();
+            }
         }
 
         public static void ExtractAllMaps(string pakfilename, string outputfolder) {
             ZipFile zipFile = new ZipFile(pakfilename);
-            Enumeration iterator = zipFile.entries();
-            while (iterator.hasMoreElements()) {
-                ZipEntry entry = (ZipEntry)iterator.nextElement();
-                string filename = entry.getName();
-                // Skipped entries would otherwise be written outside outputfolder once joined to
-                // it.
-                if (!IsRelativeEntryName(filename)) {
-                    continue;
-                }
-                if (filename.EndsWith("/map") || filename.EndsWith("/map.grs") || filename.EndsWith("/map.net") || filename.EndsWith("/map.ply") || filename.EndsWith("/minimap.dds")) {
-                    // Recreates the entry's folder under outputfolder. outputfolder is joined with
-                    // no separator, so it must end with one, for example "C:\out\" plus "a/map"
-                    // gives "C:\out\a".
-                    string outputpath = outputfolder + filename.Substring(0, filename.LastIndexOf(@"/"));
-                    FileHandlerPak.MakeFolder(outputpath);
-                    ExtractFile(zipFile, filename, outputfolder + filename);
-                    // Lets the form repaint and respond between entries during a long extraction.
-                    System.Windows.Forms.Application.DoEvents();
+            try {
+                Enumeration iterator = zipFile.entries();
+                while (iterator.hasMoreElements()) {
+                    ZipEntry entry = (ZipEntry)iterator.nextElement();
+                    string filename = entry.getName();
+                    // Skipped entries would otherwise be written outside outputfolder once joined to
+                    // it.
+                    if (!IsRelativeEntryName(filename)) {
+                        continue;
+                    }
+                    if (filename.EndsWith("/map") || filename.EndsWith("/map.grs") || filename.EndsWith("/map.net") || filename.EndsWith("/map.ply") || filename.EndsWith("/minimap.dds")) {
+                        // Recreates the entry's folder under outputfolder. outputfolder is joined with
+                        // no separator, so it must end with one, for example "C:\out\" plus "a/map"
+                        // gives "C:\out\a".
+                        string outputpath = outputfolder + filename.Substring(0, filename.LastIndexOf(@"/"));
+                        FileHandlerPak.MakeFolder(outputpath);
+                        ExtractFile(zipFile, filename, outputfolder + filename);
+                        // Lets the form repaint and respond between entries during a long extraction.
+                        System.Windows.Forms.Application.DoEvents();
+                    }
                 }
             }
-            zipFile.close();
+            finally {
+                zipFile.close();
+            }
         }
 
         public static void ExtractIcons(string pakfilename, string outputfolder) {
             string outputpath = outputfolder + @"icon/";
             FileHandlerPak.MakeFolder(outputpath);
             ZipFile zipFile = new ZipFile(pakfilename);
-            Enumeration iterator = zipFile.entries();
-            while (iterator.hasMoreElements()) {
-                ZipEntry entry = (ZipEntry)iterator.nextElement();
-                string filename = entry.getName();
-                // Only the "_01" variant of each unit icon is taken.
-                if (filename.StartsWith(@"interface/scene/unit_icon") && filename.EndsWith("_01.dds")) {
-                    // Icons are flattened into one folder by file name, so two icons with the same
-                    // name in different subfolders overwrite each other and the last one wins.
-                    string saveto = filename.Substring(filename.LastIndexOf(@"/") + 1);
-                    if (!IsRelativeEntryName(saveto)) {
-                        continue;
+            try {
+                Enumeration iterator = zipFile.entries();
+                while (iterator.hasMoreElements()) {
+                    ZipEntry entry = (ZipEntry)iterator.nextElement();
+                    string filename = entry.getName();
+                    // Only the "_01" variant of each unit icon is taken.
+                    if (filename.StartsWith(@"interface/scene/unit_icon") && filename.EndsWith("_01.dds")) {
+                        // Icons are flattened into one folder by file name, so two icons with the same
+                        // name in different subfolders overwrite each other and the last one wins.
+                        string saveto = filename.Substring(filename.LastIndexOf(@"/") + 1);
+                        if (!IsRelativeEntryName(saveto)) {
+                            continue;
+                        }
+                        ExtractFile(zipFile, filename, outputpath + saveto);
+                        System.Windows.Forms.Application.DoEvents();
                     }
-                    ExtractFile(zipFile, filename, outputpath + saveto);
-                    System.Windows.Forms.Application.DoEvents();
                 }
             }
-            zipFile.close();
+            finally {
+                zipFile.close();
+            }
         }
 
         // Entry names must stay below the output folder they are appended to.
@@ -131,32 +143,41 @@ namespace CampaignGenerator
         public static string ExtractFolder(Map map, string filename, string outputfolder) {
             List<string> files = new List<string>();
             ZipFile zipFile = new ZipFile(filename);
-            Enumeration iterator = zipFile.entries();
-            while (iterator.hasMoreElements()) {
-                ZipEntry entry = (ZipEntry)iterator.nextElement();
-                string entryname = entry.getName();
-                // Format is expected to be "map/map"
-                if (entryname.EndsWith("/map")) {
-                    files.Add(entryname);
+            try {
+                Enumeration iterator = zipFile.entries();
+                while (iterator.hasMoreElements()) {
+                    ZipEntry entry = (ZipEntry)iterator.nextElement();
+                    string entryname = entry.getName();
+                    // Format is expected to be "map/map"
+                    if (entryname.EndsWith("/map")) {
+                        files.Add(entryname);
+                    }
                 }
+                // A pak with no "/map" entry leaves the list empty, Next(0) returns 0, and the
+                // indexing below throws.
+                int index = Campaign.random.Next(files.Count);
+                string directory = files[index].ToString();
+                ExtractFile(zipFile, directory, outputfolder + @"\map");
+                // The companion files share the map entry's name plus an extension. Any that are
+                // missing are silently skipped by ExtractFile.
+                ExtractFile(zipFile, directory + ".grs", outputfolder + @"\map.grs");
+                ExtractFile(zipFile, directory + ".net", outputfolder + @"\map.net");
+                ExtractFile(zipFile, directory + ".ply", outputfolder + @"\map.ply");
+                return (directory);
             }
-            // A pak with no "/map" entry leaves the list empty, Next(0) returns 0, and the
-            // indexing below throws.
-            int index = Campaign.random.Next(files.Count);
-            string directory = files[index].ToString();
-            ExtractFile(zipFile, directory, outputfolder + @"\map");
-            // The companion files share the map entry's name plus an extension. Any that are
-            // missing are silently skipped by ExtractFile.
-            ExtractFile(zipFile, directory + ".grs", outputfolder + @"\map.grs");
-            ExtractFile(zipFile, directory + ".net", outputfolder + @"\map.net");
-            ExtractFile(zipFile, directory + ".ply", outputfolder + @"\map.ply");
-            zipFile.close();
-            return (directory);
+            finally {
+                zipFile.close();
+            }
         }
 
         public static void ExtractFile(string filename, string source, string destination) {
             ZipFile zipFile = new ZipFile(filename);
-            ExtractFile(zipFile, source, destination);
+            try {
+                ExtractFile(zipFile, source, destination);
+            }
+            finally {
+                zipFile.close();
+            }
         }
 
         /// <summary>

@@ -31,19 +31,23 @@ namespace CampaignGenerator
                     pp.EnableAutoDepthStencil = false;
                     // XNA needs a device to decode textures, and a throwaway Panel handle supplies
                     // the window it requires.
-                    GraphicsDevice device = new GraphicsDevice(GraphicsAdapter.DefaultAdapter,
+                    using (Panel window = new Panel())
+                    using (GraphicsDevice device = new GraphicsDevice(GraphicsAdapter.DefaultAdapter,
                                                                DeviceType.Hardware,
-                                                               new Panel().Handle,
-                                                               pp);
-                    Microsoft.Xna.Framework.Graphics.Texture2D cfd;
-                    cfd = Microsoft.Xna.Framework.Graphics.Texture2D.FromFile(device, filename);
-                    cfd.Save(converted, ImageFileFormat.Bmp);
-                    device.Dispose();
+                                                               window.Handle,
+                                                               pp))
+                    using (Microsoft.Xna.Framework.Graphics.Texture2D cfd = Microsoft.Xna.Framework.Graphics.Texture2D.FromFile(device, filename))
+                    {
+                        cfd.Save(converted, ImageFileFormat.Bmp);
+                    }
                 }
                 // Copied into memory: under Mono, libgdiplus crashes when a bitmap read from a file is
-                // drawn on and then rotated, as PanelMission does.
-                Bitmap sprite = new Bitmap(new Bitmap(converted.Replace('\\', '/')));
-                return sprite;
+                // drawn on and then rotated, as PanelMission does. The file itself is closed again.
+                using (Bitmap file = new Bitmap(converted.Replace('\\', '/')))
+                {
+                    Bitmap sprite = new Bitmap(file);
+                    return sprite;
+                }
             }
             return null;
         }

@@ -42,6 +42,7 @@ namespace CampaignGenerator
             // separator or Substring throws.
             _outputfolder = mapfile.Substring(0, mapfile.LastIndexOfAny(new char[] { '\\', '/' }));
             _gamefolder = gameFolder;
+            _pakfiles = pakfiles;
         }
 
         public void CopyMap()

@@ -215,7 +215,7 @@ namespace CampaignGenerator
 					else amount += Campaign.random.Next(_settings.UnitsMaxComputerTrendBonus) + 1;
 				}
 				
-				if (amount > 0 && i > 0) {
+				if (amount > 0) {
 					// Rounds the scaled amount; example 3 times 1.5 gives 4.5, rounded to 4, and
 					// never below 1.
 					amount = Convert.ToInt32(Convert.ToSingle(amount) * comp.ForceMultiplier);
@@ -378,8 +378,8 @@ namespace CampaignGenerator
 			bool finished = false;
 			PointF pointF = new PointF();
 			
-			// Repeats until the new point is more than 250 away from at least one existing
-			// objective; the first objective is accepted at once.
+			// Repeats until the new point is more than 250 away from every existing objective;
+			// the first objective is accepted at once.
 			while (!finished) {
 				
 				pointF = _map.getRandomLocation(edge,0.1,0.1,Distance);
@@ -388,8 +388,8 @@ namespace CampaignGenerator
 				
 				for (int i = 0; i < _objectives.Count; i++) {
 					Point3D obj = (Point3D) _objectives[i];
-					if (_map.getDistance(pointF,obj.ConvertToPointF()) > 250) {
-						finished = true; //should be enough distance away
+					finished = _map.getDistance(pointF,obj.ConvertToPointF()) > 250; //should be enough distance away
+					if (!finished) {
 						break;
 					}
 				}

@@ -111,6 +111,11 @@ namespace CampaignGenerator
         private void cboTheatre_SelectedIndexChanged(object sender, EventArgs e)
         {
             Theatre theatre = getNation(this._campaign.Playernation).getTheatreByName(this.cboTheatre.Text);
+            // Clearing the list for another player nation leaves no theatre chosen.
+            if (theatre == null)
+            {
+                return;
+            }
             this._campaign.CurrentRegion = theatre.Region;
 
             this.cboComputer.Enabled = true;
@@ -194,8 +199,8 @@ namespace CampaignGenerator
         private void updateOperations()
         {
             _availableTemplates = _campaign.getAvailableTemplates(_templates, this.calendar.SelectionRange.Start);
-            // The start button is enabled only when at least one operation template fits the
-            // chosen date.
+            // The start button is enabled only when an opponent is chosen and at least one operation
+            // template fits the chosen date.
             if (_availableTemplates.Count > 0)
             {
                 this.cboOperation.Items.Clear();
@@ -209,7 +214,7 @@ namespace CampaignGenerator
                 }
 
                 this.cboOperation.SelectedIndex = 0;
-                this.btnStartCampaign.Enabled = true;
+                this.btnStartCampaign.Enabled = this.cboComputer.SelectedIndex > -1;
             }
             else
             {
@@ -271,7 +276,7 @@ namespace CampaignGenerator
 
                 // Order the setting of the start and end dates matter
                 // Just ensuring the current lower range can't be set above the new top range
-                if (playerTheatre.Startdate.CompareTo(this.calendar.MaxDate) < 0)
+                if (minDate.CompareTo(this.calendar.MaxDate) < 0)
                 {
                     // When the new range sits wholly after the old MaxDate, setting MinDate first
                     // would put it above MaxDate and MonthCalendar throws; widening MaxDate first
@@ -341,13 +346,12 @@ namespace CampaignGenerator
             // uses the previous campaign date.
             this._campaign.Date = this.calendar.SelectionRange.Start;
 
-            // Index 0 is the random entry, so list index n maps to _availableTemplates[n - 1].
-            // Unnamed templates are not listed, so this mapping holds only while every available
-            // template has a name.
+            // Index 0 is the random entry, so list index n maps to the n-th named template of
+            // _availableTemplates; unnamed templates are not listed.
             if (this.cboOperation.SelectedIndex != 0 && (this.cboOperation.SelectedIndex - 1) < _availableTemplates.Count)
             {
                 // 0 means default behaviour of random selection
-                String selectedName = _availableTemplates[this.cboOperation.SelectedIndex - 1].XmlFilename;
+                String selectedName = _availableTemplates.FindAll(delegate(OperationTemplate template) { return template.Name != null && template.Name != String.Empty; })[this.cboOperation.SelectedIndex - 1].XmlFilename;
 
                 this._campaign.CurrentOperationTemplate = this._campaign.getOperationTemplate(selectedName);
             }

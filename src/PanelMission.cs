@@ -99,10 +99,16 @@ namespace CampaignGenerator
     minimapfile = _map.MapFilename.Remove(_map.MapFilename.Length - 3) + "minimap.dds";
    }
    Bitmap bmp = ImageHandler.LoadBitmap(minimapfile);
+   // The images of the last redraw are released once replaced.
+   Image previous = this.picMission.Image;
    if (bmp != null)
    {
     // draw it on our own backup copy
     // draw editing area
+    if (_bmp != null)
+    {
+     _bmp.Dispose();
+    }
     _bmp = (Bitmap)bmp.Clone();
     // The setup area is drawn first because it also sets _x1.._y2, which the MouseUp hit test
     // uses.
@@ -122,6 +128,10 @@ namespace CampaignGenerator
     // so, set picture to no_minimap.dds
     bmp = ImageHandler.LoadBitmap(Application.StartupPath + "\\map\\_nominimap.dds");
     this.picMission.Image = bmp;
+   }
+   if (previous != null)
+   {
+    previous.Dispose();
    }
   }
 

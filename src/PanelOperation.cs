@@ -90,7 +90,7 @@ namespace CampaignGenerator
                 {
                     string fileName = Application.StartupPath + "/map/" + unit.Overlay + ".png";
 
-                    if (System.IO.File.Exists(fileName))
+                    if (System.IO.File.Exists(fileName) && !_overlays.ContainsKey(unit.Overlay))
                     {
                         Image overlayImage = Image.FromFile(fileName);
                         if ((overlayImage != null) && !_overlays.ContainsKey(unit.Overlay))
@@ -365,7 +365,10 @@ namespace CampaignGenerator
                 }
                 box.DrawLine(playerPen, playerStart, playerEnd);
                 box.DrawLine(computerPen, computerStart, computerEnd);
+                playerPen.Dispose();
+                computerPen.Dispose();
             }
+            box.Dispose();
         }
 
         private void DrawUnits()
@@ -437,9 +440,11 @@ namespace CampaignGenerator
                         // it.
                         this.Recolor((Bitmap)reverseArrow, 0xff, this._operation.Players[border.getOppositeSide(movingUnit.Owner).Owner].Nation.Color);
                         this.DrawArrow(movingUnit.Arrowimage, border.getOwnerSide(movingUnit.Owner), border.getOppositeSide(movingUnit.Owner), reverseArrow);
+                        reverseArrow.Dispose();
                     }
                 }
             }
+            box.Dispose();
         }
 
         private void DrawUnit(Unit unit)
@@ -477,18 +482,25 @@ namespace CampaignGenerator
             PointF position = new PointF(x - 1f, y - 1f);
             SolidBrush brush = new SolidBrush(Color.Black);
             box.DrawString(unit.Name, font, brush, position);
+            brush.Dispose();
             position = new PointF(x + 1f, y - 1f);
             brush = new SolidBrush(Color.Black);
             box.DrawString(unit.Name, font, brush, position);
+            brush.Dispose();
             position = new PointF(x - 1f, y + 1f);
             brush = new SolidBrush(Color.Black);
             box.DrawString(unit.Name, font, brush, position);
+            brush.Dispose();
             position = new PointF(x + 1f, y + 1f);
             brush = new SolidBrush(Color.Black);
             box.DrawString(unit.Name, font, brush, position);
+            brush.Dispose();
             position = new PointF(x, y);
             brush = new SolidBrush(Color.White);
             box.DrawString(unit.Name, font, brush, position);
+            brush.Dispose();
+            font.Dispose();
+            box.Dispose();
         }
 
         private void DrawArrow(Image arrow, MapThumbnail origin, MapThumbnail destination, Image reversearrow)
@@ -570,6 +582,7 @@ namespace CampaignGenerator
                 }
                 arrow.RotateFlip(RotateFlipType.Rotate90FlipNone);
             }
+            box.Dispose();
         }
 
         private void picOperation_MouseDown(object sender, MouseEventArgs e)
@@ -587,7 +600,12 @@ namespace CampaignGenerator
                     // Redraws without the selected unit, then keeps that as the drag background,
                     // so each mouse move only repaints one image.
                     box.DrawImage(this._canvas, 0, 0);
+                    box.Dispose();
                     this.DrawUnits();
+                    if (this._unitcanvas != null)
+                    {
+                        this._unitcanvas.Dispose();
+                    }
                     this._unitcanvas = (Image)this.picOperation.Image.Clone();
                 }
             }
@@ -603,6 +621,7 @@ namespace CampaignGenerator
                 int x = e.X - 25;
                 int y = e.Y - 15;
                 box.DrawImage(this._selectedUnit.Unitimage, new Point(x, y));
+                box.Dispose();
                 this.picOperation.Refresh();
             }
         }
@@ -622,6 +641,7 @@ namespace CampaignGenerator
                 this._selectedUnit = null;
                 Graphics box = Graphics.FromImage(this.picOperation.Image);
                 box.DrawImage(this._canvas, 0, 0);
+                box.Dispose();
                 this.DrawUnits();
                 this.picOperation.Refresh();
             }

@@ -444,6 +444,11 @@ namespace CampaignGenerator
 			// parse.
 			string s = toolStripMenuItem.Text.Split(new string[1] { " (cost " }, StringSplitOptions.None)[1];
 			int num = Convert.ToInt32(s.TrimEnd(')'));
+			if (num > _missiondata.Currency)
+			{
+				MessageBox.Show("This item is too expensive.", "Not Procured");
+				return;
+			}
 			TreeNode selectedNode = treeUnits.SelectedNode;
 			Player firstPlayer = _missiondata.getFirstPlayer();
 			EntityManager entityManager = _missiondata.getEntityManager();
@@ -462,8 +467,6 @@ namespace CampaignGenerator
 				}
 				Entity entity = entityManager.AddHuman(name, firstPlayer);
 				squad.AddMember(entity);
-				// The cost is charged with no check against the remaining points, so the balance
-				// can go negative here.
 				_missiondata.Currency -= num;
 				lblCurrency.Text = "Procurement Points: " + _missiondata.Currency;
 				fillUnitTree(treeUnits, _missiondata);
@@ -879,6 +882,10 @@ namespace CampaignGenerator
 
 		public static void displayUnitInfo(MissionData missiondata, TreeNode treenode, PictureBox picturebox, TextBox textbox)
 		{
+			if (picturebox.Image != null)
+			{
+				picturebox.Image.Dispose();
+			}
 			picturebox.Image = null;
 			textbox.Text = null;
 			if (treenode == null)
@@ -1115,6 +1122,10 @@ namespace CampaignGenerator
 
 		private void listViewPool_SelectedIndexChanged(object sender, EventArgs e)
 		{
+			if (picPool.Image != null)
+			{
+				picPool.Image.Dispose();
+			}
 			picPool.Image = null;
 			txtPool.Text = null;
 			if (listViewPool.SelectedItems.Count == 0)

@@ -64,6 +64,7 @@ namespace CampaignGenerator
    ScrollControlIntoView(dummy);
    //remove the dummy again
    this.Controls.Remove(dummy);
+   dummy.Dispose();
    dummy = null;
    this.ResumeLayout(); 
   }
@@ -117,6 +118,7 @@ namespace CampaignGenerator
    // Translates drawing by the scroll offset, so the image scrolls under the fixed viewport.
    Matrix matrix = new Matrix(1, 0, 0, 1, this.AutoScrollPosition.X, this.AutoScrollPosition.Y);
    e.Graphics.Transform = matrix;
+   matrix.Dispose();
    e.Graphics.DrawImage(_image, new Rectangle(0, 0, _image.Width, _image.Height), 0, 0, _image.Width, _image.Height, GraphicsUnit.Pixel);
    base.OnPaint(e);
   }

@@ -13,10 +13,11 @@ namespace CampaignGenerator
         *************************************************************/
         public static void Serialize(string filename, object toSerialize)
         {
-            Stream stream = File.Open(filename, FileMode.Create);
-            BinaryFormatter formatter = new BinaryFormatter();
-            formatter.Serialize(stream, toSerialize);
-            stream.Close();
+            using (Stream stream = File.Open(filename, FileMode.Create))
+            {
+                BinaryFormatter formatter = new BinaryFormatter();
+                formatter.Serialize(stream, toSerialize);
+            }
         }
 
         /*************************************************************
@@ -29,10 +30,11 @@ namespace CampaignGenerator
             try
             {
                 object toReturn = null;
-                Stream openFileStream = File.Open(filename, FileMode.Open);
-                BinaryFormatter formatter = new BinaryFormatter();
-                toReturn = formatter.Deserialize(openFileStream);
-                openFileStream.Close();
+                using (Stream openFileStream = File.Open(filename, FileMode.Open))
+                {
+                    BinaryFormatter formatter = new BinaryFormatter();
+                    toReturn = formatter.Deserialize(openFileStream);
+                }
                 return toReturn;
             }
             catch (System.Exception e)

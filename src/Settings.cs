@@ -110,6 +110,7 @@ namespace CampaignGenerator
             _playerorders = frmSettings.chkPlayerOrders.Checked;
             _easy = frmSettings.chkEasy.Checked;
             _nonightbattles = frmSettings.chkNoNightBattles.Checked;
+            frmSettings.Dispose();
         }
 
         /// <summary>
@@ -144,23 +145,24 @@ namespace CampaignGenerator
             string registry = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
             using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(registry)) {
                 foreach (string subkeyName in key.GetSubKeyNames()) {
-                    Microsoft.Win32.RegistryKey subkey = key.OpenSubKey(subkeyName);
-                    string displayName;
-                    try {
-                        // A subkey with no DisplayName makes GetValue return null, and ToString
-                        // then throws. The catch below logs it and moves on to the next subkey.
-                        displayName = subkey.GetValue("DisplayName").ToString();
-                        if (displayName != null && displayName.Equals(name)) {
-                            // A match with no InstallLocation stops the search at once instead of
-                            // trying later entries.
-                            if (subkey.GetValue("InstallLocation") == null) {
-                                return name + " install location unknown";
+                    using (Microsoft.Win32.RegistryKey subkey = key.OpenSubKey(subkeyName)) {
+                        string displayName;
+                        try {
+                            // A subkey with no DisplayName makes GetValue return null, and ToString
+                            // then throws. The catch below logs it and moves on to the next subkey.
+                            displayName = subkey.GetValue("DisplayName").ToString();
+                            if (displayName != null && displayName.Equals(name)) {
+                                // A match with no InstallLocation stops the search at once instead of
+                                // trying later entries.
+                                if (subkey.GetValue("InstallLocation") == null) {
+                                    return name + " install location unknown";
+                                }
+                                return subkey.GetValue("InstallLocation").ToString();
                             }
-                            return subkey.GetValue("InstallLocation").ToString();
                         }
-                    }
-                    catch (Exception ex) {
-                        Logger.WriteToLog("Error:" + ex.Message);
+                        catch (Exception ex) {
+                            Logger.WriteToLog("Error:" + ex.Message);
+                        }
                     }
                 }
             }

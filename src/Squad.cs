@@ -40,8 +40,15 @@ namespace CampaignGenerator
         }
         public void RemoveMember(Entity Member)
         {
+            int index = _members.IndexOf(Member);
             _members.Remove(Member);
             Member.squad = null;
+            // Commander stays on the same member when one before it leaves; when a last-placed
+            // commander leaves, the member before it leads.
+            if (index > -1 && (index < _commander || _commander == _members.Count) && _commander > 0)
+            {
+                _commander--;
+            }
         }
         public void RemoveAllMembers(EntityManager entitymanager)
         {

@@ -125,6 +125,12 @@ namespace CampaignGenerator
             catch (Exception e)
             {
                 Logger.WriteToLog("Settings error:" + e.Message);
+                if (_settings == null)
+                {
+                    // Without readable settings there are no folders to work with.
+                    MessageBox.Show("Unable to read " + Application.StartupPath + @"\Settings.xml: " + e.Message, "Settings Error");
+                    Environment.Exit(1);
+                }
                 _settings.settingsDialog(this, _version);
                 LoadIcons();
             }
@@ -150,7 +156,8 @@ namespace CampaignGenerator
                 _panelStart.lblStartText.Text = @"A campaign is in progress. Continue the campaign in Men of War or click the '" + 
                     _panelStart.btnStartCampaign.Text + @"' button to begin a new campaign.";
             }
-            else
+            // A saved campaign that can't be read is replaced by a new one, as if none existed.
+            if (_campaign == null)
                 NewCampaign();
 
             SaveFileTimer.Enabled = true;
@@ -244,11 +251,13 @@ namespace CampaignGenerator
         {
             frmMapEditor formMapEditor = new frmMapEditor(_mapmanager);
             formMapEditor.ShowDialog();
+            formMapEditor.Dispose();
         }
         private void btnOperationEditor_Click(object sender, EventArgs e)
         {
             frmOperationEditor formOperationEditor = new frmOperationEditor(_mapmanager, _nations);
             formOperationEditor.ShowDialog();
+            formOperationEditor.Dispose();
         }
         private void btnQuit_Click(object sender, EventArgs e)
         {
@@ -470,11 +479,11 @@ namespace CampaignGenerator
                 TimeSpan span = DateTime.Now.Subtract(write);
                 if (!_lastWrite.ToLongTimeString().Equals(write.ToLongTimeString()))
                 {
-                    if (span.Milliseconds > 100)
+                    if (span.TotalMilliseconds > 100)
                     {
                         PauseTimer();
                         Logger.WriteToLog("Save file write time change detected. Old time: " + _lastWrite.ToLongTimeString() +
-                            " New time: " + write.ToLongTimeString() + " Milliseconds since save: " + span.Milliseconds +
+                            " New time: " + write.ToLongTimeString() + " Milliseconds since save: " + span.TotalMilliseconds +
                             " Generating new mission.");
                         DisplayCampaign();
                         _lastWrite = write;
@@ -482,7 +491,7 @@ namespace CampaignGenerator
                     else
                     {
                         Logger.WriteToLog("Save file write time change detected. Old time: " + _lastWrite.ToLongTimeString() +
-                            " New time: " + write.ToLongTimeString() + " Milliseconds since save: " + span.Milliseconds +
+                            " New time: " + write.ToLongTimeString() + " Milliseconds since save: " + span.TotalMilliseconds +
                             " Waiting until > 100...");
                     }
                 }
@@ -506,10 +515,11 @@ namespace CampaignGenerator
         /// </summary>
         public void SerializeCampaign(string filename, Campaign toSerialize)
         {
-            Stream stream = File.Open(filename, FileMode.Create);
-            BinaryFormatter bFormatter = new BinaryFormatter();
-            bFormatter.Serialize(stream, toSerialize);
-            stream.Close();
+            using (Stream stream = File.Open(filename, FileMode.Create))
+            {
+                BinaryFormatter bFormatter = new BinaryFormatter();
+                bFormatter.Serialize(stream, toSerialize);
+            }
         }
 
         /// <summary>
@@ -520,10 +530,11 @@ namespace CampaignGenerator
             try
             {
                 Campaign campaign = null;
-                Stream stream = File.Open(filename, FileMode.Open);
-                BinaryFormatter bFormatter = new BinaryFormatter();
-                campaign = (Campaign)bFormatter.Deserialize(stream);
-                stream.Close();
+                using (Stream stream = File.Open(filename, FileMode.Open))
+                {
+                    BinaryFormatter bFormatter = new BinaryFormatter();
+                    campaign = (Campaign)bFormatter.Deserialize(stream);
+                }
                 campaign.Setup(_settings, _mapmanager,
                 _nations, _vehicletypes, _squadtypes, _humantypes);
                 return campaign;

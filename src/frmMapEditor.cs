@@ -230,6 +230,7 @@ namespace CampaignGenerator
             // 
             // cboCategory
             // 
+            this.cboCategory.Enabled = false;
             this.cboCategory.FormattingEnabled = true;
             this.cboCategory.Location = new System.Drawing.Point(112, 170);
             this.cboCategory.Name = "cboCategory";
@@ -239,6 +240,7 @@ namespace CampaignGenerator
             // 
             // lstRegion
             // 
+            this.lstRegion.Enabled = false;
             this.lstRegion.FormattingEnabled = true;
             this.lstRegion.Location = new System.Drawing.Point(112, 197);
             this.lstRegion.Name = "lstRegion";
@@ -258,6 +260,7 @@ namespace CampaignGenerator
             // 
             // cboSeason
             // 
+            this.cboSeason.Enabled = false;
             this.cboSeason.FormattingEnabled = true;
             this.cboSeason.Location = new System.Drawing.Point(112, 282);
             this.cboSeason.Name = "cboSeason";
@@ -284,6 +287,7 @@ namespace CampaignGenerator
             this.btnSave.TabIndex = 40;
             this.btnSave.Text = global::CampaignGenerator.Properties.Settings.Default.frmMapEditor_SaveMapProperties;
             this.btnSave.UseVisualStyleBackColor = true;
+            this.btnSave.Enabled = false;
             this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
             // 
             // picMission
@@ -356,6 +360,10 @@ namespace CampaignGenerator
             this._map = _mapmanager.getMap(cboSelectMap.SelectedItem.ToString());
 
             //Resets all the map-dependent values
+            if (_bmp != null)
+            {
+                _bmp.Dispose();
+            }
             _bmp = null;
             startPoint = new Point();
             edgeZones = new Zone[4];
@@ -379,7 +387,7 @@ namespace CampaignGenerator
 
         /// <summary>
         /// Unchecks the entrenchment checkbox if invasion beach is checked and marks the
-        /// current edge's zone as an invasion beach.
+        /// current edge's zone as an invasion beach; unchecking it clears that mark.
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -390,11 +398,15 @@ namespace CampaignGenerator
                 chkEntrenchment.Checked = false;
                 _map.Zones[edge].Type = 1;
             }
+            else if (_map.Zones != null && _map.Zones[edge].Type == 1)
+            {
+                _map.Zones[edge].Type = 0;
+            }
         }
 
         /// <summary>
         /// Unchecks the invasion beach checkbox if entrenchment is checked and marks the
-        /// current edge's zone as an entrenchment.
+        /// current edge's zone as an entrenchment; unchecking it clears that mark.
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -404,6 +416,10 @@ namespace CampaignGenerator
             {
                 chkInvasion.Checked = false;
                 _map.Zones[edge].Type = 2;
+            }
+            else if (_map.Zones != null && _map.Zones[edge].Type == 2)
+            {
+                _map.Zones[edge].Type = 0;
             }
         }
 
@@ -438,8 +454,8 @@ namespace CampaignGenerator
             if (mapregion != null)
             {
                 mapregion = mapregion.TrimEnd(',');
-                _map.Region = mapregion;
             }
+            _map.Region = mapregion;
         }
 
         /// <summary>
@@ -520,15 +536,15 @@ namespace CampaignGenerator
                     cboCategory.SelectedIndex = index;
                 }
 
+                //Removes all the old checks
+                foreach (int ind in new System.Collections.ArrayList(lstRegion.CheckedIndices))
+                {
+                    lstRegion.SetItemCheckState(ind, CheckState.Unchecked);
+                }
+
                 //Sets the index of the checkbox to match the map region(s).
                 if (_map.Region != null && _map.Region != string.Empty)
                 {
-                    //Removes all the old checks
-                    foreach (int ind in new System.Collections.ArrayList(lstRegion.CheckedIndices))
-                    {
-                        lstRegion.SetItemCheckState(ind, CheckState.Unchecked);
-                    }
-
                     //Sets the checkbox checks from the map's region string
                     string[] regionstrings = _map.Region.Split(',');
                     foreach (string reg in regionstrings)
@@ -576,6 +592,8 @@ namespace CampaignGenerator
         private void displayCurrentMap()
         {
             Bitmap bmp = null;
+            //The image shown so far is released once replaced.
+            Image previous = picMission.Image;
             if (_bmp == null)
             {
                 string filepath = Application.StartupPath + "/" + _map.MapFilename.Remove(_map.MapFilename.Length - 3) + "minimap.dds";
@@ -606,7 +624,16 @@ namespace CampaignGenerator
                 bmp = ImageHandler.LoadBitmap(Application.StartupPath + "\\map\\_nominimap.dds");
                 picMission.Image = bmp;
             }
+            if (previous != null)
+            {
+                previous.Dispose();
+            }
             picMission.Enabled = true;
+            //The map's properties can be edited and saved once a map is chosen.
+            cboCategory.Enabled = true;
+            lstRegion.Enabled = true;
+            cboSeason.Enabled = true;
+            btnSave.Enabled = true;
         }
 
         /// <summary>
@@ -873,6 +900,8 @@ namespace CampaignGenerator
 
                 //Redraws the image of the map with the new deployment zone.
                 g.DrawImage(tempBmp, 0, 0);
+                g.Dispose();
+                tempBmp.Dispose();
 
                 //Refreshes the form to redraw the picmission object.
                 this.Refresh();

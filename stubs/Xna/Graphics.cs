@@ -54,7 +54,7 @@ namespace Microsoft.Xna.Framework.Graphics
         }
     }
 
-    public class Texture2D
+    public class Texture2D : IDisposable
     {
         private readonly Bitmap _bitmap;
 
@@ -94,6 +94,11 @@ namespace Microsoft.Xna.Framework.Graphics
             {
                 _bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Bmp);
             }
+        }
+
+        public void Dispose()
+        {
+            _bitmap.Dispose();
         }
     }
 }

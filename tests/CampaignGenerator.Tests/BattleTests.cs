@@ -232,7 +232,7 @@ namespace CampaignGenerator.Tests
         }
 
         [Fact]
-        public void PlayerUnits_GetOrdersOnlyWithThePlayerOrdersSetting()
+        public void PlayerUnits_AreAddedUpToTheForceRolled_AndGetOrdersOnlyWithThePlayerOrdersSetting()
         {
             foreach (bool orders in new bool[] { false, true })
             {
@@ -247,6 +247,7 @@ namespace CampaignGenerator.Tests
                 campaign.WriteMission();
 
                 string mission = File.ReadAllText(Path.Combine(ProgramFolder.MissionFolder, "0.mi"));
+                Assert.Contains("\t\t{Player 1}\n", mission);
                 Assert.Equal(orders, mission.Contains("{Player 1 {Waypoints"));
                 Assert.Contains("{Player 2 {Waypoints", mission);
             }

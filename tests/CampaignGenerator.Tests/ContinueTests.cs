@@ -20,6 +20,8 @@ namespace CampaignGenerator.Tests
             missiondata.getSquadManager().AddSquad(missiondata.getSquadManager().getEntityTypeFromName("Northland Rifle Squad"), missiondata.getFirstPlayer());
             entities.AddVehicle(entities.getEntityTypeFromName("Northland Medium Tank", 1), missiondata.getFirstPlayer());
             campaign.Currency = 180;
+            // A force of two: the two units bought, with none added.
+            missiondata.MaxPlayerUnits = 2;
             Unit own = ProgramFolder.FindUnit(campaign.CurrentOperation, "1st Battalion");
             own.Position = from;
             campaign.CurrentOperation.DeployUnits();
@@ -32,11 +34,19 @@ namespace CampaignGenerator.Tests
             return campaign;
         }
 
-        [Fact]
-        public void WonBattle_TakesTheMap_AndOnlyTheSurvivorsComeBack()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void WonBattle_TakesTheMap_AndOnlyTheSurvivorsComeBack(bool braceInFirstColumn)
         {
             Campaign campaign = WrittenBattle(ProgramFolder.LoadSettings(), new Point(0, 0), new Point(1, 0));
             GameStandIn.Game.Battle(ProgramFolder.Game, ProgramFolder.SaveFolder, true, 1);
+            string save = Path.Combine(ProgramFolder.SaveFolder, "mission.scn");
+            if (braceInFirstColumn)
+            {
+                // The same save with no indentation: every closing brace starts its line.
+                File.WriteAllLines(save, Array.ConvertAll(File.ReadAllLines(save), delegate(string line) { return line.TrimStart(); }));
+            }
 
             Assert.False(campaign.GenerateNewMissionAndCalculateVictory());
 

@@ -124,6 +124,9 @@ namespace CampaignGenerator.Tests
             CheckedListBox lstRegion = (CheckedListBox)editor.Controls.Find("lstRegion", true)[0];
             ScrollPictureBox picMission = (ScrollPictureBox)editor.Controls.Find("picMission", true)[0];
             ListBox lstEdge = (ListBox)editor.Controls.Find("lstEdge", true)[0];
+            editor.Show();
+            // Nothing to save before a map is chosen.
+            ((Button)editor.Controls.Find("btnSave", true)[0]).PerformClick();
 
             cboSelectMap.SelectedItem = "map/single/farmland/map";
             cboCategory.SelectedItem = "Town";

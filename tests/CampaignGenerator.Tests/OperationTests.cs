@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -34,6 +35,46 @@ namespace CampaignGenerator.Tests
             Assert.Equal("Bridgehead", early[0].Name);
             Assert.Equal(2, campaign.getAvailableTemplates(templates, new DateTime(1942, 12, 31)).Count);
             Assert.Null(campaign.getRandomOperationTemplate());
+        }
+
+        [Fact]
+        public void CampaignPanel_StartsOnlyOnceAnOpponentIsChosen_AndStartsTheOperationChosen()
+        {
+            // Templates with no name are not listed, and may come before the chosen one.
+            List<string> unnamed = new List<string>();
+            for (int i = 0; i < 5; i++)
+            {
+                unnamed.Add(Path.Combine(ProgramFolder.Folder, "Operations/Unnamed" + i + ".xml"));
+                File.WriteAllText(unnamed[i], File.ReadAllText(Path.Combine(ProgramFolder.Folder, "Operations/CoastalPush.xml")).Replace("Coastal Push", ""));
+            }
+            Campaign campaign = ProgramFolder.NewCampaign(ProgramFolder.LoadSettings(), "Bridgehead.xml", new DateTime(1942, 3, 1));
+            Form host = new Form();
+            PanelCampaign panel = new PanelCampaign(ProgramFolder.LoadSettings(), ProgramFolder.LoadNations(), campaign, true);
+            host.Controls.Add(panel);
+            host.Show();
+            try
+            {
+                panel.cboPlayer.SelectedIndex = 0;
+                panel.cboTheatre.SelectedIndex = 0;
+                Assert.False(panel.btnStartCampaign.Enabled);
+                // Emptied, as the list is when another player nation is chosen.
+                panel.cboTheatre.SelectedIndex = -1;
+                panel.cboTheatre.SelectedIndex = 0;
+                ProgramFolder.Find<ComboBox>(panel, "cboComputer").SelectedIndex = 0;
+                panel.cboOperation.SelectedIndex = panel.cboOperation.Items.Count - 1;
+                panel.btnStartCampaign.PerformClick();
+
+                Assert.Equal(3, panel.cboOperation.Items.Count);
+                Assert.Equal(panel.cboOperation.SelectedItem, campaign.CurrentOperationTemplate.Name);
+            }
+            finally
+            {
+                foreach (string file in unnamed)
+                {
+                    File.Delete(file);
+                }
+                host.Dispose();
+            }
         }
 
         [Fact]
