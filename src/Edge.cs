@@ -6,10 +6,10 @@ namespace CampaignGenerator
     /// </summary>
     public enum Edge
     {
-        Bronze = 0,
-        Fordland = 1,
-        Iron = 2,
-        Zaire = 3
+        Left = 0,
+        Top = 1,
+        Right = 2,
+        Bottom = 3
     }
 
     /// <summary>

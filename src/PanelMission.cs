@@ -206,20 +206,20 @@ namespace CampaignGenerator
    float yy = 0;
    switch (_operation.getCurrentMapRotation())
    {
-    case (int)Edge.Bronze:
+    case (int)Edge.Left:
      xx = pixelX;
      yy = pixelY;
      break;
-    case (int)Edge.Fordland:
+    case (int)Edge.Top:
      // These rotation cases mix Width and Height, so they only invert exactly on square minimaps.
      xx = bmp.Width - pixelY;
      yy = pixelX;
      break;
-    case (int)Edge.Iron:
+    case (int)Edge.Right:
      xx = bmp.Width - pixelX;
      yy = bmp.Height - pixelY;
      break;
-    case (int)Edge.Zaire:
+    case (int)Edge.Bottom:
      xx = pixelY;
      yy = bmp.Height - pixelX;
      break;
@@ -249,19 +249,19 @@ namespace CampaignGenerator
 
    switch (_operation.getCurrentMapRotation())
    {
-    case (int)Edge.Bronze:
+    case (int)Edge.Left:
      xx = point.X;
      yy = point.Y;
      break;
-    case (int)Edge.Fordland:
+    case (int)Edge.Top:
      xx = point.Y;
      yy = bmp.Width - point.X;
      break;
-    case (int)Edge.Iron:
+    case (int)Edge.Right:
      xx = bmp.Width - point.X;
      yy = bmp.Height - point.Y;
      break;
-    case (int)Edge.Zaire:
+    case (int)Edge.Bottom:
      xx = bmp.Height - point.Y;
      yy = point.X;
      break;
@@ -278,16 +278,16 @@ namespace CampaignGenerator
   {
    switch (edge)
    {
-    case (int)Edge.Bronze:
+    case (int)Edge.Left:
      // no rotation needed
      break;
-    case (int)Edge.Fordland:
+    case (int)Edge.Top:
      bitmap.RotateFlip(RotateFlipType.Rotate270FlipNone);
      break;
-    case (int)Edge.Iron:
+    case (int)Edge.Right:
      bitmap.RotateFlip(RotateFlipType.Rotate180FlipNone);
      break;
-    case (int)Edge.Zaire:
+    case (int)Edge.Bottom:
      bitmap.RotateFlip(RotateFlipType.Rotate90FlipNone);
      break;
    }
@@ -400,7 +400,7 @@ namespace CampaignGenerator
   /// <summary>
   /// Uses the map's zone for the player's edge if one exists. Otherwise it builds a strip 500 units
   /// deep, centred on a line inset by buffer (a fraction of the map size) from that edge. Example:
-  /// bounds 0..1000 with buffer 0.1 on Bronze give x from -150 to 350.
+  /// bounds 0..1000 with buffer 0.1 on the left edge give x from -150 to 350.
   /// </summary>
   private void drawSetupArea(Bitmap bmp, float buffer)
   {
@@ -428,19 +428,19 @@ namespace CampaignGenerator
     _y2 = rbound - ylen * buffer;
     switch (_edge)
     {
-     case (int)Edge.Bronze:
+     case (int)Edge.Left:
       _x2 = _x1 + 250;
       _x1 -= 250;
       break;
-     case (int)Edge.Fordland:
+     case (int)Edge.Top:
       _y2 = _y1 + 250;
       _y1 -= 250;
       break;
-     case (int)Edge.Iron:
+     case (int)Edge.Right:
       _x1 = _x2 - 250;
       _x2 += 250;
       break;
-     case (int)Edge.Zaire:
+     case (int)Edge.Bottom:
       _y1 = _y2 - 250;
       _y2 += 250;
       break;
