@@ -32,20 +32,20 @@ namespace CampaignGenerator
 
         /// <summary>
         /// Adds a vehicle with one crew member per seat, of the human type that the seat names,
-        /// gathered in a crew squad. simMortal makes it a reserve that starts off the map;
-        /// increasePlayerCount marks an aircraft, which has no crew.
+        /// gathered in a crew squad. reserve makes it a reserve that starts off the map;
+        /// aircraft marks an aircraft, which has no crew.
         /// </summary>
-        public Entity AddVehicle(EntityType type, Player player, bool simMortal = false, bool increasePlayerCount = false)
+        public Entity AddVehicle(EntityType type, Player player, bool reserve = false, bool aircraft = false)
         {
             Entity vehicle = new Entity(false, type.type, _hex++, player, _mid++);
             vehicle.TexModDir = type.texfile;
             vehicle.TexModNum = type.getTexNumber();
             vehicle.Shield = type.shield;
             vehicle.Inventory = type.inventory;
-            vehicle.Reserve = simMortal;
-            vehicle.Offmapstart = simMortal;
+            vehicle.Reserve = reserve;
+            vehicle.Offmapstart = reserve;
             AddEntity(vehicle, type);
-            if (increasePlayerCount)
+            if (aircraft)
             {
                 return vehicle;
             }
@@ -54,7 +54,7 @@ namespace CampaignGenerator
             {
                 Squad crew = new Squad(_squadmanager.ID.ToString(), _squadmanager.ID, player, true);
                 _squadmanager.Increment();
-                crew.Reserve = simMortal;
+                crew.Reserve = reserve;
                 _squadmanager.AddSquad(crew, player);
                 vehicle.Crew = crew;
                 foreach (string seat in seats)

@@ -692,7 +692,7 @@ namespace CampaignGenerator
 				EntityType randomAircraft = _missiondata.getRandomAircraft(player);
 				if (randomAircraft != null)
 				{
-					entityManager.AddVehicle(randomAircraft, player, simMortal: false, increasePlayerCount: true);
+					entityManager.AddVehicle(randomAircraft, player, reserve: false, aircraft: true);
 					_airsupport = true;
 				}
 				else
