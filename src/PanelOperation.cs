@@ -42,9 +42,9 @@ namespace CampaignGenerator
             base.SuspendLayout();
             this.btnDone.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             this.btnDone.DataBindings.Add(new Binding("Text", Properties.Settings.Default, "PanelOperation_Done", true, DataSourceUpdateMode.OnPropertyChanged));
-            this.btnDone.Location = new Point(0x231, 0x1f3);
+            this.btnDone.Location = new Point(561, 499);
             this.btnDone.Name = "btnDone";
-            this.btnDone.Size = new Size(0x68, 0x17);
+            this.btnDone.Size = new Size(104, 23);
             this.btnDone.TabIndex = 0;
             this.btnDone.Text = Properties.Settings.Default.PanelOperation_Done;
             this.btnDone.UseVisualStyleBackColor = true;
@@ -53,7 +53,7 @@ namespace CampaignGenerator
             this.picOperation.Image = null;
             this.picOperation.Location = new Point(13, 9);
             this.picOperation.Name = "picOperation";
-            this.picOperation.Size = new Size(0x28d, 0x1e3);
+            this.picOperation.Size = new Size(653, 483);
             this.picOperation.TabIndex = 2;
             this.picOperation.TabStop = false;
             this.picOperation.MouseMove += new MouseEventHandler(this.picOperation_MouseMove);
@@ -64,7 +64,7 @@ namespace CampaignGenerator
             base.Controls.Add(this.btnDone);
             base.Controls.Add(this.picOperation);
             base.Name = "PanelOperation";
-            base.Size = new Size(0x2a7, 0x216);
+            base.Size = new Size(679, 534);
             base.ResumeLayout(false);
         }
 
@@ -109,8 +109,8 @@ namespace CampaignGenerator
         {
             // Each cell is MAPSIZE plus SPACING (220 px), with one extra SPACING margin. For
             // example, 3 columns give 3*220+20 = 680 px.
-            int width = (this._operation.Cols * 220) + 20;
-            int height = (this._operation.Rows * 220) + 20;
+            int width = (this._operation.Cols * (MAPSIZE + SPACING)) + SPACING;
+            int height = (this._operation.Rows * (MAPSIZE + SPACING)) + SPACING;
             this.picOperation.Image = new Bitmap(width, height);
             try
             {
@@ -215,33 +215,33 @@ namespace CampaignGenerator
             {
                 // Portrait maps are scaled to 200 px high and centred horizontally. For example,
                 // 400x800 gives ratio 2, width 100, offsetX 50.
-                scaledWidth = Convert.ToInt32(200f * (1f / ratio));
-                offsetX = (200 - scaledWidth) / 2;
-                portraitLeft = (position.X * 220) + 20 + offsetX;
-                portraitTop = (position.Y * 220) + 20;
+                scaledWidth = Convert.ToInt32(MAPSIZE * (1f / ratio));
+                offsetX = (MAPSIZE - scaledWidth) / 2;
+                portraitLeft = (position.X * (MAPSIZE + SPACING)) + SPACING + offsetX;
+                portraitTop = (position.Y * (MAPSIZE + SPACING)) + SPACING;
                 // Topleft and Size are stored on the thumbnail because unit placement and the
                 // no-supply marker read them later.
                 thumbnail.Topleft = new Point(portraitLeft, portraitTop);
-                thumbnail.Size = new Size(scaledWidth, 200);
+                thumbnail.Size = new Size(scaledWidth, MAPSIZE);
                 box.DrawImage(bmpScale, new Rectangle(thumbnail.Topleft, thumbnail.Size));
             }
             else
             {
                 // Landscape and square maps are scaled to 200 px wide and centred vertically. For
                 // example, 800x400 gives height 100, offsetY 50.
-                scaledHeight = Convert.ToInt32(200f * ratio);
-                offsetY = (200 - scaledHeight) / 2;
-                landscapeLeft = (position.X * 220) + 20;
-                landscapeTop = ((position.Y * 220) + 20) + offsetY;
+                scaledHeight = Convert.ToInt32(MAPSIZE * ratio);
+                offsetY = (MAPSIZE - scaledHeight) / 2;
+                landscapeLeft = (position.X * (MAPSIZE + SPACING)) + SPACING;
+                landscapeTop = ((position.Y * (MAPSIZE + SPACING)) + SPACING) + offsetY;
                 thumbnail.Topleft = new Point(landscapeLeft, landscapeTop);
-                thumbnail.Size = new Size(200, scaledHeight);
+                thumbnail.Size = new Size(MAPSIZE, scaledHeight);
                 box.DrawImage(bmpScale, new Rectangle(thumbnail.Topleft, thumbnail.Size));
             }
             // Gridtopleft is the full 200x200 cell, independent of the aspect ratio. Borders and
             // arrows are laid out from it.
-            thumbnail.Gridtopleft = new Point((position.X * 220) + 20, (position.Y * 220) + 20);
-            thumbnail.Gridsize = new Size(200, 200);
-            thumbnail.Gridspacing = 20;
+            thumbnail.Gridtopleft = new Point((position.X * (MAPSIZE + SPACING)) + SPACING, (position.Y * (MAPSIZE + SPACING)) + SPACING);
+            thumbnail.Gridsize = new Size(MAPSIZE, MAPSIZE);
+            thumbnail.Gridspacing = SPACING;
             // The flag is drawn centred over the scaled map (shifted 8 px left) and 10 px above
             // its top edge. Points text sits to its right and the label starts at the map's left
             // edge.
@@ -265,7 +265,7 @@ namespace CampaignGenerator
             {
                 Font font = new Font("Arial", 10f);
                 SolidBrush brush = new SolidBrush(Color.White);
-                box.DrawString("Points: " + thumbnail.Victorypoints, font, brush, new Point(flagX + 0x10, flagY - 5));
+                box.DrawString("Points: " + thumbnail.Victorypoints, font, brush, new Point(flagX + 16, flagY - 5));
             }
             if ((thumbnail.Label != null) && (thumbnail.Label != string.Empty))
             {
@@ -325,9 +325,9 @@ namespace CampaignGenerator
                 // The bounds lie 10 px outside the cell, in the middle of the 20 px gap between
                 // cells.
                 int left = playerSide.Gridtopleft.X - 10;
-                int right = (playerSide.Gridtopleft.X + 200) + 10;
+                int right = (playerSide.Gridtopleft.X + MAPSIZE) + 10;
                 int top = playerSide.Gridtopleft.Y - 10;
-                int bottom = (playerSide.Gridtopleft.Y + 200) + 10;
+                int bottom = (playerSide.Gridtopleft.Y + MAPSIZE) + 10;
                 Point playerStart = new Point();
                 Point playerEnd = new Point();
                 Point computerStart = new Point();
@@ -390,13 +390,13 @@ namespace CampaignGenerator
                     {
                         // Offsets of 25 and 15 centre the unit image on the map. The drag code
                         // uses the same offsets around the cursor.
-                        x = (currentMap.Topleft.X + (currentMap.Size.Width / 2)) - 0x19;
+                        x = (currentMap.Topleft.X + (currentMap.Size.Width / 2)) - 25;
                         y = (currentMap.Topleft.Y + (currentMap.Size.Height / 2)) - 15;
                     }
                     else
                     {
                         MapThumbnail mapOfOrigin = unit.getMapOfOrigin(this._operation);
-                        x = (mapOfOrigin.Topleft.X + (mapOfOrigin.Size.Width / 2)) - 0x19;
+                        x = (mapOfOrigin.Topleft.X + (mapOfOrigin.Size.Width / 2)) - 25;
                         y = (mapOfOrigin.Topleft.Y + (mapOfOrigin.Size.Height / 2)) - 15;
                         MapBorder key = new MapBorder(mapOfOrigin, currentMap);
                         // One unit per origin/current map pair is recorded.
@@ -425,7 +425,7 @@ namespace CampaignGenerator
                     {
                         movingUnit.Arrowimage = (Image)this._arrowimage.Clone();
                         // Only pixels whose red channel is 255 take the nation colour.
-                        this.Recolor((Bitmap)movingUnit.Arrowimage, 0xff, this._operation.Players[movingUnit.Owner].Nation.Color);
+                        this.Recolor((Bitmap)movingUnit.Arrowimage, 255, this._operation.Players[movingUnit.Owner].Nation.Color);
                     }
                     if (opposingBorder == null)
                     {
@@ -438,7 +438,7 @@ namespace CampaignGenerator
                         // The reverse arrow is a fresh clone each time. It takes the colour of
                         // whoever owns the far side, so DrawArrow may rotate it without restoring
                         // it.
-                        this.Recolor((Bitmap)reverseArrow, 0xff, this._operation.Players[border.getOppositeSide(movingUnit.Owner).Owner].Nation.Color);
+                        this.Recolor((Bitmap)reverseArrow, 255, this._operation.Players[border.getOppositeSide(movingUnit.Owner).Owner].Nation.Color);
                         this.DrawArrow(movingUnit.Arrowimage, border.getOwnerSide(movingUnit.Owner), border.getOppositeSide(movingUnit.Owner), reverseArrow);
                         reverseArrow.Dispose();
                     }
@@ -515,8 +515,8 @@ namespace CampaignGenerator
                 arrow.RotateFlip(RotateFlipType.Rotate180FlipNone);
                 // The arrow is centred on the border by shifting 25 px and sits 10 px into the 20
                 // px gap past the cell edge.
-                x = ((origin.Gridtopleft.X + origin.Gridsize.Width) - 0x19) + 10;
-                y = (origin.Gridtopleft.Y + (origin.Gridsize.Height / 2)) - 0x19;
+                x = ((origin.Gridtopleft.X + origin.Gridsize.Width) - 25) + 10;
+                y = (origin.Gridtopleft.Y + (origin.Gridsize.Height / 2)) - 25;
                 if (reversearrow != null)
                 {
                     // Two arrows on one border are drawn 12 px either side of the centre line so
@@ -534,8 +534,8 @@ namespace CampaignGenerator
             {
                 // Leftward moves use the arrow image as loaded, so only the reverse arrow is
                 // turned.
-                x = (origin.Gridtopleft.X - 0x19) - 10;
-                y = (origin.Gridtopleft.Y + (origin.Gridsize.Height / 2)) - 0x19;
+                x = (origin.Gridtopleft.X - 25) - 10;
+                y = (origin.Gridtopleft.Y + (origin.Gridsize.Height / 2)) - 25;
                 if (reversearrow != null)
                 {
                     reversearrow.RotateFlip(RotateFlipType.Rotate180FlipNone);
@@ -551,8 +551,8 @@ namespace CampaignGenerator
             {
                 // Rotate90 followed by Rotate270 below gives a net zero turn on the cached arrow.
                 arrow.RotateFlip(RotateFlipType.Rotate90FlipNone);
-                x = (origin.Gridtopleft.X + (origin.Gridsize.Width / 2)) - 0x19;
-                y = (origin.Gridtopleft.Y - 0x19) - 10;
+                x = (origin.Gridtopleft.X + (origin.Gridsize.Width / 2)) - 25;
+                y = (origin.Gridtopleft.Y - 25) - 10;
                 if (reversearrow != null)
                 {
                     reversearrow.RotateFlip(RotateFlipType.Rotate270FlipNone);
@@ -568,8 +568,8 @@ namespace CampaignGenerator
             else if (origin.Position.Y < destination.Position.Y)
             {
                 arrow.RotateFlip(RotateFlipType.Rotate270FlipNone);
-                x = (origin.Gridtopleft.X + (origin.Gridsize.Width / 2)) - 0x19;
-                y = ((origin.Gridtopleft.Y + origin.Gridsize.Height) - 0x19) + 10;
+                x = (origin.Gridtopleft.X + (origin.Gridsize.Width / 2)) - 25;
+                y = ((origin.Gridtopleft.Y + origin.Gridsize.Height) - 25) + 10;
                 if (reversearrow != null)
                 {
                     reversearrow.RotateFlip(RotateFlipType.Rotate90FlipNone);
