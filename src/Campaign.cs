@@ -290,7 +290,7 @@ namespace CampaignGenerator
             _maxplayerunits = random.Next(_settings.UnitsBaseMin, _settings.UnitsBaseMax + 1);
             _missiondata = new MissionData(_settings, _mapmanager, _date, _nations,
                 _vehicletypes, _squadtypes, _humantypes, _computertheatre);
-            int[] numbers = { 1, 2, 2, 3, 4, 7 };
+            int[] numbers = { 1, 2, 2, Constants.IDPlayerAlly, Constants.IDComputerAlly, 7 };
             int[] nations = { _playernation, _computernation, _computernation, _playernation, _computernation, Constants.Civilian };
             for (int i = 0; i < numbers.Length; i++)
             {
@@ -347,7 +347,7 @@ namespace CampaignGenerator
             _missiondata.AddMap(map, usingObjectives);
             foreach (Player player in _missiondata.Players)
             {
-                bool playerSide = player.Number == 1 || player.Number == 3;
+                bool playerSide = player.Number == 1 || player.Number == Constants.IDPlayerAlly;
                 bool attacking = playerSide == attacker.Player && player.Number != 7;
                 player.Edge = playerSide ? playerEdge : computerEdge;
                 player.Tactics = attacking ? Constants.Attack : Constants.Defend;

@@ -125,17 +125,17 @@ namespace CampaignGenerator
             // Values must be separated by single spaces in Left, Top, Right, Bottom order; a
             // double space yields an empty entry.
             string[] bounds = line.Split(' ');
-            _bounds[0] = Local.StringToFloat(bounds[0].Trim());
-            _bounds[1] = Local.StringToFloat(bounds[1].Trim());
-            _bounds[2] = Local.StringToFloat(bounds[2].Trim());
-            _bounds[3] = Local.StringToFloat(bounds[3].Trim());
+            _bounds[Left] = Local.StringToFloat(bounds[Left].Trim());
+            _bounds[Top] = Local.StringToFloat(bounds[Top].Trim());
+            _bounds[Right] = Local.StringToFloat(bounds[Right].Trim());
+            _bounds[Bottom] = Local.StringToFloat(bounds[Bottom].Trim());
             //Pather
             line = this.FindData("pather");
             string[] edges = line.Split(' ');
-            _edges[0] = Local.StringToFloat(edges[0].Trim());
-            _edges[1] = Local.StringToFloat(edges[1].Trim());
-            _edges[2] = Local.StringToFloat(edges[2].Trim());
-            _edges[3] = Local.StringToFloat(edges[3].Trim());
+            _edges[Left] = Local.StringToFloat(edges[Left].Trim());
+            _edges[Top] = Local.StringToFloat(edges[Top].Trim());
+            _edges[Right] = Local.StringToFloat(edges[Right].Trim());
+            _edges[Bottom] = Local.StringToFloat(edges[Bottom].Trim());
         }
 
 #region GetLocs

@@ -98,10 +98,10 @@ namespace CampaignGenerator
 				float Range = 0;
 				
 				int r = Campaign.random.Next(3);
-				// Tactics 3 shifts toward the short, far-reaching branch and Tactics 0 toward the
-				// long, close one; r spans -1 to 3.
-				if (getFirstPlayer().Tactics == 3) r++;
-				else if (getFirstPlayer().Tactics == 0) r--;
+				// Attack shifts toward the short, far-reaching branch and Defend toward the long,
+				// close one; r spans -1 to 3.
+				if (getFirstPlayer().Tactics == Constants.Attack) r++;
+				else if (getFirstPlayer().Tactics == Constants.Defend) r--;
 				
 				int amount = 5;
 				if (r < 1) {
@@ -149,7 +149,7 @@ namespace CampaignGenerator
 			//****************************************************
 			for (int i = 0; i < _players.Count; i++) {
 				Player p = (Player) _players[i];
-				if (p.Nation.Id == 0) { //random civilians
+				if (p.Nation.Id == Constants.Civilian) { //random civilians
 					int waypoints = Campaign.random.Next(3) + 1;
 					for (int j = 0; j < waypoints; j++) {
 						generateWaypoint(p);
@@ -301,9 +301,9 @@ namespace CampaignGenerator
 					if (_trend > 5) airAttack -= 25;
 					if (airAttack < _settings.AirAttackProbability && i > 0) {
 						
-						// Aircraft belong to player number 4; getRandomAircraft needs this player
-						// to exist.
-						Player ComputerAir = getPlayer(4);
+						// Aircraft belong to the computer's ally player; getRandomAircraft needs this
+						// player to exist.
+						Player ComputerAir = getPlayer(Constants.IDComputerAlly);
 						
 						int airAmount = 1;
 						if (_computerTheatre.MassedAerialAttackAllowed) airAmount += Campaign.random.Next(3);
@@ -446,10 +446,10 @@ namespace CampaignGenerator
 		}
 
 		private void generateZoneWaypoint(Player player) {
-			// Targets the zone two edges away (wrapped by Rollover); Tactics 0 keeps the player's
+			// Targets the zone two edges away (wrapped by Rollover); Defend keeps the player's
 			// own edge.
 			int edge = Map.Rollover(player.Edge + 2);
-			if (player.Tactics == 0) edge = player.Edge;
+			if (player.Tactics == Constants.Defend) edge = player.Edge;
 			
 			List<Point3D> playerWaypoints = _waypoints[player.Index];
 			int number = Campaign.random.Next(4) + 1;
@@ -524,7 +524,7 @@ namespace CampaignGenerator
 				EntityType et = (EntityType) p.HumanTypes[r];
 				
 				// Nation 0 marks civilian types.
-				if (et.nation == 0) return et;  // making sure only civilian types are picked
+				if (et.nation == Constants.Civilian) return et;  // making sure only civilian types are picked
 			}
 			return null;
 		}

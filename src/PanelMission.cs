@@ -183,10 +183,10 @@ namespace CampaignGenerator
   /// </summary>
   private Point convertPosition(Bitmap bmp, PointF pointF)
   {
-   float x1 = _map.getEdge(0) - FogMargin;
-   float y1 = _map.getEdge(1) - FogMargin;
-   float x2 = _map.getEdge(2) + FogMargin;
-   float y2 = _map.getEdge(3) + FogMargin;
+   float x1 = _map.getEdge(Map.Left) - FogMargin;
+   float y1 = _map.getEdge(Map.Top) - FogMargin;
+   float x2 = _map.getEdge(Map.Right) + FogMargin;
+   float y2 = _map.getEdge(Map.Bottom) + FogMargin;
    float width = x2 - x1;
    float height = y2 - y1;
    float fractWidth = (pointF.X - x1) / width;
@@ -225,10 +225,10 @@ namespace CampaignGenerator
      break;
    }
    // calculate dimensions of the area
-   float x1 = _map.getEdge(0) - FogMargin;
-   float y1 = _map.getEdge(1) - FogMargin;
-   float x2 = _map.getEdge(2) + FogMargin;
-   float y2 = _map.getEdge(3) + FogMargin;
+   float x1 = _map.getEdge(Map.Left) - FogMargin;
+   float y1 = _map.getEdge(Map.Top) - FogMargin;
+   float x2 = _map.getEdge(Map.Right) + FogMargin;
+   float y2 = _map.getEdge(Map.Bottom) + FogMargin;
    float width = x2 - x1;
    float height = y2 - y1;
    float fractWidth = xx / bmp.Width;
@@ -300,10 +300,10 @@ namespace CampaignGenerator
   private Rectangle convertRectangle(Bitmap bmp, float X1, float Y1, float X2, float Y2)
   {
    // calculate dimensions of the area
-   float x1 = _map.getEdge(0) - FogMargin;
-   float y1 = _map.getEdge(1) - FogMargin;
-   float x2 = _map.getEdge(2) + FogMargin;
-   float y2 = _map.getEdge(3) + FogMargin;
+   float x1 = _map.getEdge(Map.Left) - FogMargin;
+   float y1 = _map.getEdge(Map.Top) - FogMargin;
+   float x2 = _map.getEdge(Map.Right) + FogMargin;
+   float y2 = _map.getEdge(Map.Bottom) + FogMargin;
    float width = x2 - x1;
    float height = y2 - y1;
    float fractX = (X1 - x1) / width;
@@ -416,10 +416,10 @@ namespace CampaignGenerator
    else
    {
     // get map bounds
-    float xbound = _map.getBound(0);
-    float ybound = _map.getBound(1);
-    float qbound = _map.getBound(2);
-    float rbound = _map.getBound(3);
+    float xbound = _map.getBound(Map.Left);
+    float ybound = _map.getBound(Map.Top);
+    float qbound = _map.getBound(Map.Right);
+    float rbound = _map.getBound(Map.Bottom);
     float xlen = qbound - xbound;
     float ylen = rbound - ybound;
     _x1 = xbound + xlen * buffer;

@@ -367,7 +367,7 @@ namespace CampaignGenerator
 				// Air support bought from this screen belongs to player 3. Only category 8
 				// entities of that player are listed, as childless nodes, so the player can see
 				// the purchase.
-				if (!entity.Human && entity.player.Number == 3)
+				if (!entity.Human && entity.player.Number == Constants.IDPlayerAlly)
 				{
 					EntityType entityType2 = entityManager.getEntityType(i);
 					if (entityType2.category == 8)
@@ -688,7 +688,7 @@ namespace CampaignGenerator
 			// fillForcePool.
 			if (text.Equals("Close Air Support (This Battle Only)"))
 			{
-				Player player = _missiondata.getPlayer(3);
+				Player player = _missiondata.getPlayer(Constants.IDPlayerAlly);
 				EntityType randomAircraft = _missiondata.getRandomAircraft(player);
 				if (randomAircraft != null)
 				{

@@ -574,10 +574,10 @@ namespace CampaignGenerator
         private void displayBounds(Bitmap bmp)
         {
             //Gets the bounds from the map
-            float boundWest = _map.getBound(0);
-            float boundNorth = _map.getBound(1);
-            float boundEast = _map.getBound(2);
-            float boundSouth = _map.getBound(3);
+            float boundWest = _map.getBound(Map.Left);
+            float boundNorth = _map.getBound(Map.Top);
+            float boundEast = _map.getBound(Map.Right);
+            float boundSouth = _map.getBound(Map.Bottom);
 
             //Converts the bounds into a rectangle
             Rectangle boundsRectangle = convertRectangle(bmp, boundWest, boundNorth, boundEast, boundSouth);
@@ -663,10 +663,10 @@ namespace CampaignGenerator
         /// <param name="Y2">Float value denoting the south-most edge of the rectangle.</param>
         private Rectangle convertRectangle(Bitmap bmp, float X1, float Y1, float X2, float Y2)
         {
-            float edgeWest = _map.getEdge(0) - FogMargin;
-            float edgeNorth = _map.getEdge(1) - FogMargin;
-            float edgeEast = _map.getEdge(2) + FogMargin;
-            float edgeSouth = _map.getEdge(3) + FogMargin;
+            float edgeWest = _map.getEdge(Map.Left) - FogMargin;
+            float edgeNorth = _map.getEdge(Map.Top) - FogMargin;
+            float edgeEast = _map.getEdge(Map.Right) + FogMargin;
+            float edgeSouth = _map.getEdge(Map.Bottom) + FogMargin;
             float gameXPixels = edgeEast - edgeWest;
             float gameYPixels = edgeSouth - edgeNorth;
 
@@ -708,10 +708,10 @@ namespace CampaignGenerator
             //If no zone is specified, create a generic zone along the edge of the map.
             else
             {
-                float boundWest = _map.getBound(0);
-                float boundNorth = _map.getBound(1);
-                float boundEast = _map.getBound(2);
-                float boundSouth = _map.getBound(3);
+                float boundWest = _map.getBound(Map.Left);
+                float boundNorth = _map.getBound(Map.Top);
+                float boundEast = _map.getBound(Map.Right);
+                float boundSouth = _map.getBound(Map.Bottom);
 
                 float xSize = boundEast - boundWest;
                 float ySize = boundSouth - boundNorth;
@@ -724,19 +724,19 @@ namespace CampaignGenerator
                 //Creates a default 500 unit wide strip for each edge 
                 switch (edge)
                 {
-                    case (0):
+                    case Map.Left:
                         X2 = X1 + 250;
                         X1 -= 250;
                         break;
-                    case (1):
+                    case Map.Top:
                         Y2 = Y1 + 250;
                         Y1 -= 250;
                         break;
-                    case (2):
+                    case Map.Right:
                         X1 = X2 - 250;
                         X2 += 250;
                         break;
-                    case (3):
+                    case Map.Bottom:
                         Y1 = Y2 - 250;
                         Y2 += 250;
                         break;
@@ -776,10 +776,10 @@ namespace CampaignGenerator
         /// <returns>Coordinates converted to the bitmap's pixel space.</returns>
         private Point convertPosition(Bitmap bmp, PointF pointF)
         {
-            float edgeWest = _map.getEdge(0) - FogMargin;
-            float edgeNorth = _map.getEdge(1) - FogMargin;
-            float edgeEast = _map.getEdge(2) + FogMargin;
-            float edgeSouth = _map.getEdge(3) + FogMargin;
+            float edgeWest = _map.getEdge(Map.Left) - FogMargin;
+            float edgeNorth = _map.getEdge(Map.Top) - FogMargin;
+            float edgeEast = _map.getEdge(Map.Right) + FogMargin;
+            float edgeSouth = _map.getEdge(Map.Bottom) + FogMargin;
             float gameXPixels = edgeEast - edgeWest;
             float gameYPixels = edgeSouth - edgeNorth;
 
@@ -807,10 +807,10 @@ namespace CampaignGenerator
             presentY = (float)(pixelY);
 
             //Gets the bounds of the map
-            float edgeWest = _map.getEdge(0) - FogMargin;
-            float edgeNorth = _map.getEdge(1) - FogMargin;
-            float edgeEast = _map.getEdge(2) + FogMargin;
-            float edgeSouth = _map.getEdge(3) + FogMargin;
+            float edgeWest = _map.getEdge(Map.Left) - FogMargin;
+            float edgeNorth = _map.getEdge(Map.Top) - FogMargin;
+            float edgeEast = _map.getEdge(Map.Right) + FogMargin;
+            float edgeSouth = _map.getEdge(Map.Bottom) + FogMargin;
             float gameXPixels = edgeEast - edgeWest;
             float gameYPixels = edgeSouth - edgeNorth;
 
