@@ -86,7 +86,7 @@ namespace CampaignGenerator
         public void WriteFile() {
             TextWriter tw = new StreamWriter(_filename);
             for (int i = 0; i < _filearray.Count; i++) {
-                tw.WriteLine(_filearray[i].ToString());
+                tw.WriteLine(_filearray[i]);
             }
             tw.Close();
         }
@@ -99,7 +99,7 @@ namespace CampaignGenerator
         // braces and with whitespace trimmed down to one space between instances of data.
         public string FindData(string key, Brace start) {
             for (int lineNum = start.line; lineNum < _filearray.Count; lineNum++) {
-                string line = _filearray[lineNum].ToString();
+                string line = _filearray[lineNum];
                 // The start position applies only to the starting line; later lines are searched
                 // from column 0.
                 int searchPos = (lineNum == start.line) ? start.pos : 0;
@@ -142,7 +142,7 @@ namespace CampaignGenerator
         /// </summary>
         public string findSection(string key) {
             for (int lineNum = 0; lineNum < _filearray.Count; lineNum++) {
-                string line = _filearray[lineNum].ToString();
+                string line = _filearray[lineNum];
                 string findKey = "{" + key + " ";
                 int keyPos = line.IndexOf(findKey);
                 // If the keyword was not found, look for it again, but WITHOUT the trailing space.
@@ -162,7 +162,7 @@ namespace CampaignGenerator
         public string FindSectionSet(string key, string between) {
             string sectionData = null;
             for (int lineNum = 0; lineNum < _filearray.Count; lineNum++) {
-                string line = _filearray[lineNum].ToString();
+                string line = _filearray[lineNum];
                 // ALL data in unit.xml use the standard format of {keyword parameters}. However,
                 // there are occasions where the "keyword" is the only thing we need, which presents
                 // a problem if it happens to be the longest keyword, eg. {unit}... As such,
@@ -199,7 +199,7 @@ namespace CampaignGenerator
             // the file's own line endings.
             Brace end = findEndBrace(start);
             if (end.line != -1) {
-                string currentLine = _filearray[start.line].ToString();
+                string currentLine = _filearray[start.line];
                 // If the Start and End braces are on the same line, return to text between them.
                 if (start.line == end.line)
                     return currentLine.Substring(start.pos, (end.pos + 1) - start.pos);
@@ -207,9 +207,9 @@ namespace CampaignGenerator
                 data += currentLine.Substring(start.pos) + System.Environment.NewLine;
                 int i = start.line + 1;
                 for (; i < end.line; i++) {
-                    data += _filearray[i].ToString() + System.Environment.NewLine;
+                    data += _filearray[i] + System.Environment.NewLine;
                 }
-                currentLine = _filearray[i].ToString();
+                currentLine = _filearray[i];
                 data += currentLine.Substring(0, end.pos + 1);
             }
             return data;
@@ -243,7 +243,7 @@ namespace CampaignGenerator
         protected Brace findNextBrace(Brace start) {
             Brace findStart = start;
             while (findStart.line < _filearray.Count) {
-                string line = _filearray[findStart.line].ToString();
+                string line = _filearray[findStart.line];
                 // Searching from pos + 1 skips the brace at the current position itself.
                 int openBrace = line.IndexOf("{", findStart.pos + 1);
                 int closeBrace = line.IndexOf("}", findStart.pos + 1);

@@ -156,7 +156,7 @@ namespace CampaignGenerator
                 // A pak with no "/map" entry leaves the list empty, Next(0) returns 0, and the
                 // indexing below throws.
                 int index = Campaign.random.Next(files.Count);
-                string directory = files[index].ToString();
+                string directory = files[index];
                 ExtractFile(zipFile, directory, outputfolder + @"\map");
                 // The companion files share the map entry's name plus an extension. Any that are
                 // missing are silently skipped by ExtractFile.

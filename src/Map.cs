@@ -282,13 +282,13 @@ namespace CampaignGenerator
             // Left and right edges run along Y; top and bottom edges run along X.
             if (edge == Left || edge == Right)
             {
-                x = (float)nearLine;
-                y = (float)alongLine;
+                x = nearLine;
+                y = alongLine;
             }
             else
             {
-                x = (float)alongLine;
-                y = (float)nearLine;
+                x = alongLine;
+                y = nearLine;
             }
             PointF pos = new PointF(x, y);
             return pos;
@@ -403,18 +403,18 @@ namespace CampaignGenerator
             {
                 minnear -= offset; //offset away from edge
             }
-            int nearLine = minnear + 0;
+            int nearLine = minnear;
             float x;
             float y;
             if (edge == Left || edge == Right)
             {
-                x = (float)nearLine;
-                y = (float)alongLine;
+                x = nearLine;
+                y = alongLine;
             }
             else
             {
-                x = (float)alongLine;
-                y = (float)nearLine;
+                x = alongLine;
+                y = nearLine;
             }
             PointF pos = new PointF(x, y);
             return pos;

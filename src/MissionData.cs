@@ -148,7 +148,7 @@ namespace CampaignGenerator
 			//CREATE WAYPOINTS	
 			//****************************************************
 			for (int i = 0; i < _players.Count; i++) {
-				Player p = (Player) _players[i];
+				Player p = _players[i];
 				if (p.Nation.Id == Constants.Civilian) { //random civilians
 					int waypoints = Campaign.random.Next(3) + 1;
 					for (int j = 0; j < waypoints; j++) {
@@ -171,12 +171,12 @@ namespace CampaignGenerator
 				} else if (_usingObjectives) {
 					if (_map.Objectives.Count == 0) 
 						for (int j = 0; j < _objectives.Count; j++) {
-							Point3D obj = (Point3D) _objectives[j];
+							Point3D obj = _objectives[j];
 							generateWaypointNear(obj,p);
 						}
 					else
 						for (int j = 0; j < _map.Objectives.Count; j++) {
-							Point3D obj = (Point3D) _map.Objectives[j];
+							Point3D obj = _map.Objectives[j];
 							generateWaypointNearMapObjective(obj,p);
 						}
 				} else generateZoneWaypoint(p);
@@ -190,7 +190,7 @@ namespace CampaignGenerator
 				//--------------------------------
 				//CREATE VEHICLES AND SQUADS
 				//--------------------------------
-				Player comp = (Player) _players[i];
+				Player comp = _players[i];
 				int forceAmount = _maxplayerunits;
 				if (i > 0) { //computer
 					forceAmount += _settings.UnitsRandomComputerBonus; //reward the computer in random battles
@@ -320,7 +320,7 @@ namespace CampaignGenerator
 			//REINFORCE DEFENDERS
 			//--------------------------------
 			if (_trend < 3 || _players[0].ForceMultiplier > 1) { //support defenders
-				Player CompDefender = (Player) _players[2];
+				Player CompDefender = _players[2];
 				int supports = 0;
 				if (_players[0].ForceMultiplier > 1) {
 					int rvs = Campaign.random.Next(3);
@@ -360,7 +360,7 @@ namespace CampaignGenerator
 			// Map category 3 allows up to 12 civilians instead of up to 4.
 			if (_map.Category == 3) civs = Campaign.random.Next(13);
 			for (int i = 0; i < civs; i++) {
-				Player comp = (Player) getPlayer(7);
+				Player comp = getPlayer(7);
 				EntityType et = getRandomCivilian(comp);
 				// Player 7 must exist and have a civilian type, since the result is used without a
 				// null check.
@@ -387,7 +387,7 @@ namespace CampaignGenerator
 				if (_objectives.Count == 0) finished = true;
 				
 				for (int i = 0; i < _objectives.Count; i++) {
-					Point3D obj = (Point3D) _objectives[i];
+					Point3D obj = _objectives[i];
 					finished = _map.getDistance(pointF,obj.ConvertToPointF()) > 250; //should be enough distance away
 					if (!finished) {
 						break;
@@ -521,7 +521,7 @@ namespace CampaignGenerator
 		public EntityType getRandomCivilian(Player p) {
 			for (int i = 0; i < 999999; i++) { //stop endless looping somehow
 				int r = Campaign.random.Next(p.HumanTypes.Count);
-				EntityType et = (EntityType) p.HumanTypes[r];
+				EntityType et = p.HumanTypes[r];
 				
 				// Nation 0 marks civilian types.
 				if (et.nation == Constants.Civilian) return et;  // making sure only civilian types are picked
@@ -547,7 +547,7 @@ namespace CampaignGenerator
 		public EntityType getRandomSquad(Player p) {
 			for (int i = 0; i < 999999; i++) { //stop endless looping somehow
 				int r = Campaign.random.Next(p.SquadTypes.Count);
-				EntityType et = (EntityType) p.SquadTypes[r];
+				EntityType et = p.SquadTypes[r];
 				if (et.region == null || _mapmanager.inRegion(_mapmanager.Region,et.region)) { //make sure region matches
 					if (et.season <= 0 || et.season == _mapmanager.Season) { //make sure season matches
 						if (getAmount(et.rarity) > 0) return et; 
@@ -558,12 +558,12 @@ namespace CampaignGenerator
 		}
 
 		public Player getFirstPlayer() {
-			return (Player) _players[0];
+			return _players[0];
 		}
 		
 		public Player getPlayer(int number) {
 			for (int i = 0; i < _players.Count; i++) {
-				Player p = (Player) _players[i];
+				Player p = _players[i];
 				if (p.Number == number) return p;
 			}
 			return null;

@@ -806,8 +806,6 @@ namespace CampaignGenerator
 			else if (selectedNode.Name.StartsWith("h"))
 			{
 				EntityManager entityManager2 = _missiondata.getEntityManager();
-				Entity entity2 = entityManager2.getEntity(unitIndex);
-				entityManager2.getEntityTypeFromType(entity2.Type);
 				DialogResult dialogResult3 = MessageBox.Show("You do not receive any procurement points for releasing a soldier.\nAre you sure you want to release this soldier for 0 points?", "Release Soldier?", MessageBoxButtons.YesNo);
 				if (dialogResult3 == DialogResult.Yes)
 				{
@@ -934,7 +932,6 @@ namespace CampaignGenerator
 			}
 			else if (treenode.Name.StartsWith("e"))
 			{
-				_ = entityManager.getEntity(unitIndex);
 				EntityType entityType = entityManager.getEntityType(unitIndex);
 				// Air support nodes show no picture or text.
 				if (entityType.category != 8)

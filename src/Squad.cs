@@ -56,7 +56,7 @@ namespace CampaignGenerator
             // reference set.
             for (int i = 0; i < _members.Count; i++)
             {
-                Entity member = (Entity)_members[i];
+                Entity member = _members[i];
                 entitymanager.RemoveEntityOnly(member);
             }
         }
@@ -64,7 +64,7 @@ namespace CampaignGenerator
         {
             for (int i = 0; i < _members.Count; i++)
             {
-                Entity member = (Entity)_members[i];
+                Entity member = _members[i];
                 // Each member gets its own scatter within 100 units of the new position, kept
                 // inside the camera bounds.
                 System.Drawing.PointF newloc = map.getRandomLocationNear(newposition, 100);
@@ -74,7 +74,7 @@ namespace CampaignGenerator
         [Obsolete("should access squad members through List")]
         public Entity getMember(int index)
         {
-            return (Entity)_members[index];
+            return _members[index];
         }
         [Obsolete("should access squad members through List")]
         public int getCount()
@@ -94,8 +94,7 @@ namespace CampaignGenerator
         }
         public string getDefinition()
         {
-            string def = null;
-            def = "		{Squad\n";
+            string def = "		{Squad\n";
             def = def + "			{Name \"" + _name + "\"}" + "\n";
             def = def + "			{Id " + _id + "}" + "\n";
             def = def + "			{Actors " + this.getMIDs() + "}" + "\n";
@@ -123,7 +122,7 @@ namespace CampaignGenerator
         {
             // Commander defaults to 0, so the first added member is commander unless it is set
             // otherwise.
-            Entity mem = (Entity)_members[_commander];
+            Entity mem = _members[_commander];
             return mem.MID;
         }
         public bool Crew

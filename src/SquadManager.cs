@@ -90,7 +90,7 @@ namespace CampaignGenerator
             squad.Commander = 0;
             for (int i = 0; i < entitytype.members.Count; i++)
             {
-                string member = entitytype.members[i].ToString();
+                string member = entitytype.members[i];
                 squad.AddMember(_entitymanager.AddHuman(member, player, squad));
             }
         }

@@ -28,7 +28,7 @@ namespace CampaignGenerator
             bool isNight = false;
             // Next(6) gives 0 to 5, so night comes one time in six unless night battles are turned
             // off. The draw happens either way.
-            int i = Campaign.random.Next(6); ;
+            int i = Campaign.random.Next(6);
             if (!_settings.Nonightbattles && i == 0)
                 isNight = true;
 

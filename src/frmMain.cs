@@ -178,12 +178,12 @@ namespace CampaignGenerator
                 Logger.WriteToLog("Loading icons");
                 imgList.ImageSize = new Size(26, 13);
                 System.Drawing.Bitmap noicon = new System.Drawing.Bitmap((Application.StartupPath + @"\icon\_noicon.jpg").Replace('\\', '/'));
-                imgList.Images.Add("default", (Image)noicon);
+                imgList.Images.Add("default", noicon);
 
                 imgList.ColorDepth = ColorDepth.Depth32Bit;
                 for (int i = 0; i < _vehicletypes.Count; i++)
                 {
-                    EntityType tmp = (EntityType)_vehicletypes[i];
+                    EntityType tmp = _vehicletypes[i];
                     String path = Application.StartupPath + @"\icon\" + tmp.type + @"_01.dds";
                     if (tmp.icon != null && !File.Exists(path))
                     {
@@ -191,23 +191,23 @@ namespace CampaignGenerator
                     }
                     Bitmap newimage = ImageHandler.LoadBitmap(path);
                     if (newimage != null)
-                        imgList.Images.Add(tmp.type, (Image)newimage);
+                        imgList.Images.Add(tmp.type, newimage);
                 }
                 for (int i = 0; i < _humantypes.Count; i++)
                 {
-                    EntityType tmp = (EntityType)_humantypes[i];
+                    EntityType tmp = _humantypes[i];
                     String path = Application.StartupPath + @"\" + tmp.icon;
                     Bitmap newimage = ImageHandler.LoadBitmap(path);
                     if (newimage != null)
-                        imgList.Images.Add(tmp.type, (Image)newimage);
+                        imgList.Images.Add(tmp.type, newimage);
                 }
                 for (int i = 0; i < _squadtypes.Count; i++)
                 {
-                    EntityType tmp = (EntityType)_squadtypes[i];
+                    EntityType tmp = _squadtypes[i];
                     String path = Application.StartupPath + @"\" + tmp.icon;
                     Bitmap newimage = ImageHandler.LoadBitmap(path);
                     if (newimage != null)
-                        imgList.Images.Add(tmp.name, (Image)newimage);
+                        imgList.Images.Add(tmp.name, newimage);
 
                 }
             }

@@ -670,13 +670,13 @@ namespace CampaignGenerator
             float gameXPixels = edgeEast - edgeWest;
             float gameYPixels = edgeSouth - edgeNorth;
 
-            float convertedX = (X1 - edgeWest) / (float)gameXPixels;
-            float convertedY = (Y1 - edgeNorth) / (float)gameYPixels;
+            float convertedX = (X1 - edgeWest) / gameXPixels;
+            float convertedY = (Y1 - edgeNorth) / gameYPixels;
             int drawX = Convert.ToInt32(convertedX * bmp.Width);
             int drawY = Convert.ToInt32(convertedY * bmp.Height);
 
-            float convertedWidth = (X2 - X1) / (float)gameXPixels;
-            float convertedHeight = (Y2 - Y1) / (float)gameYPixels;
+            float convertedWidth = (X2 - X1) / gameXPixels;
+            float convertedHeight = (Y2 - Y1) / gameYPixels;
             int drawWidth = Convert.ToInt32(convertedWidth * bmp.Width);
             int drawHeight = Convert.ToInt32(convertedHeight * bmp.Height);
 
@@ -783,8 +783,8 @@ namespace CampaignGenerator
             float gameXPixels = edgeEast - edgeWest;
             float gameYPixels = edgeSouth - edgeNorth;
 
-            float convertedX = (pointF.X - edgeWest) / (float)gameXPixels;
-            float convertedY = (pointF.Y - edgeNorth) / (float)gameYPixels;
+            float convertedX = (pointF.X - edgeWest) / gameXPixels;
+            float convertedY = (pointF.Y - edgeNorth) / gameYPixels;
             int drawX = Convert.ToInt32(convertedX * bmp.Width);
             int drawY = Convert.ToInt32(convertedY * bmp.Height);
 
@@ -801,10 +801,8 @@ namespace CampaignGenerator
         /// <returns></returns>
         private PointF convertFromScreenPixel(Bitmap bmp, int pixelX, int pixelY)
         {
-            float presentX = 0;
-            float presentY = 0;
-            presentX = (float)(pixelX);
-            presentY = (float)(pixelY);
+            float presentX = pixelX;
+            float presentY = pixelY;
 
             //Gets the bounds of the map
             float edgeWest = _map.getEdge(Map.Left) - FogMargin;
@@ -815,12 +813,12 @@ namespace CampaignGenerator
             float gameYPixels = edgeSouth - edgeNorth;
 
             //Calculates the map coordinate
-            float convertedX = presentX / (float)bmp.Width;
-            float convertedY = presentY / (float)bmp.Height;
+            float convertedX = presentX / bmp.Width;
+            float convertedY = presentY / bmp.Height;
             int drawX = Convert.ToInt32((convertedX * gameXPixels) + edgeWest);
             int drawY = Convert.ToInt32((convertedY * gameYPixels) + edgeNorth);
 
-            return new PointF((float)drawX, (float)drawY);
+            return new PointF(drawX, drawY);
         }
 
         /// <summary>
