@@ -293,10 +293,10 @@ namespace CampaignGenerator
 			// Tree node names encode their source: "e<i>" is an entity, "s<j>" is a squad, and
 			// "e<i>h<k>" or "s<j>h<k>" is member k of that vehicle's crew or that squad. The unit
 			// index sits between the one-letter prefix and the "h", e.g. "s3h5" gives 3.
-			int num = treenode.Name.IndexOf("h");
-			if (num > 0)
+			int memberMark = treenode.Name.IndexOf("h");
+			if (memberMark > 0)
 			{
-				return Convert.ToInt32(treenode.Name.Substring(1, num - 1));
+				return Convert.ToInt32(treenode.Name.Substring(1, memberMark - 1));
 			}
 			// No "h" after the prefix means a top-level node such as "e12" or "s4", so everything
 			// after the first character is the index. A loose soldier named "h7" has its "h" at
@@ -311,10 +311,10 @@ namespace CampaignGenerator
 		/// </summary>
 		public static int getMemberIndex(TreeNode treenode)
 		{
-			int num = treenode.Name.IndexOf("h");
-			if (num > -1)
+			int memberMark = treenode.Name.IndexOf("h");
+			if (memberMark > -1)
 			{
-				return Convert.ToInt32(treenode.Name.Substring(num + 1));
+				return Convert.ToInt32(treenode.Name.Substring(memberMark + 1));
 			}
 			return -1;
 		}
@@ -358,25 +358,25 @@ namespace CampaignGenerator
 				if (!entity.Human && entity.player.Number == 1)
 				{
 					EntityType entityType = entityManager.getEntityType(i);
-					TreeNode treeNode = new TreeNode(entityType.name, squadToNodes(entityManager, entity.Crew, "e", i, entity));
-					treeNode.Name = "e" + i;
-					treeNode.ImageKey = entityType.type;
-					treeNode.SelectedImageKey = entityType.type;
-					treeview.Nodes.Add(treeNode);
+					TreeNode vehicleNode = new TreeNode(entityType.name, squadToNodes(entityManager, entity.Crew, "e", i, entity));
+					vehicleNode.Name = "e" + i;
+					vehicleNode.ImageKey = entityType.type;
+					vehicleNode.SelectedImageKey = entityType.type;
+					treeview.Nodes.Add(vehicleNode);
 				}
 				// Air support bought from this screen belongs to player 3. Only category 8
 				// entities of that player are listed, as childless nodes, so the player can see
 				// the purchase.
 				if (!entity.Human && entity.player.Number == Constants.IDPlayerAlly)
 				{
-					EntityType entityType2 = entityManager.getEntityType(i);
-					if (entityType2.category == 8)
+					EntityType aircraftType = entityManager.getEntityType(i);
+					if (aircraftType.category == 8)
 					{
-						TreeNode treeNode2 = new TreeNode("Close Air Support: " + entityType2.name);
-						treeNode2.Name = "e" + i;
-						treeNode2.ImageKey = entityType2.type;
-						treeNode2.SelectedImageKey = entityType2.type;
-						treeview.Nodes.Add(treeNode2);
+						TreeNode aircraftNode = new TreeNode("Close Air Support: " + aircraftType.name);
+						aircraftNode.Name = "e" + i;
+						aircraftNode.ImageKey = aircraftType.type;
+						aircraftNode.SelectedImageKey = aircraftType.type;
+						treeview.Nodes.Add(aircraftNode);
 					}
 				}
 				// Soldiers of player 1 that belong to no squad and sit in no vehicle appear as
@@ -384,11 +384,11 @@ namespace CampaignGenerator
 				// under that vehicle by squadToNodes instead.
 				if (entity.Human && entity.player.Number == 1 && entity.squad == null && entity.Parent == null)
 				{
-					TreeNode treeNode3 = new TreeNode(entity.Type);
-					treeNode3.Name = "h" + i;
-					treeNode3.ImageKey = entity.Type;
-					treeNode3.SelectedImageKey = entity.Type;
-					treeview.Nodes.Add(treeNode3);
+					TreeNode soldierNode = new TreeNode(entity.Type);
+					soldierNode.Name = "h" + i;
+					soldierNode.ImageKey = entity.Type;
+					soldierNode.SelectedImageKey = entity.Type;
+					treeview.Nodes.Add(soldierNode);
 				}
 			}
 			if (squadManager == null)
@@ -408,26 +408,26 @@ namespace CampaignGenerator
 				// vehicle.
 				if (!squad.Crew && squad.player.Number == 1)
 				{
-					TreeNode treeNode4 = new TreeNode("Squad(" + squad.Members.Count + ")", squadToNodes(entityManager, squad, "s", j, null));
-					treeNode4.Name = "s" + j;
-					treeview.Nodes.Add(treeNode4);
+					TreeNode squadNode = new TreeNode("Squad(" + squad.Members.Count + ")", squadToNodes(entityManager, squad, "s", j, null));
+					squadNode.Name = "s" + j;
+					treeview.Nodes.Add(squadNode);
 				}
 			}
 		}
 
 		private void fillContextMenuStrip()
 		{
-			ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem("Add");
-			contextMenuPurchase.Items.Add(toolStripMenuItem);
+			ToolStripMenuItem addItem = new ToolStripMenuItem("Add");
+			contextMenuPurchase.Items.Add(addItem);
 			Player firstPlayer = _missiondata.getFirstPlayer();
 			for (int i = 0; i < firstPlayer.HumanTypes.Count; i++)
 			{
 				EntityType entityType = firstPlayer.HumanTypes[i];
-				ToolStripMenuItem toolStripMenuItem2 = new ToolStripMenuItem();
-				toolStripMenuItem2.Name = entityType.type;
-				toolStripMenuItem2.Text = entityType.type + " (cost " + entityType.value + ")";
-				toolStripMenuItem2.Click += contextMenuPurchase_MouseClick;
-				toolStripMenuItem.DropDownItems.Add(toolStripMenuItem2);
+				ToolStripMenuItem humanItem = new ToolStripMenuItem();
+				humanItem.Name = entityType.type;
+				humanItem.Text = entityType.type + " (cost " + entityType.value + ")";
+				humanItem.Click += contextMenuPurchase_MouseClick;
+				addItem.DropDownItems.Add(humanItem);
 			}
 		}
 
@@ -442,9 +442,9 @@ namespace CampaignGenerator
 			// The cost is read back out of the menu text built in fillContextMenuStrip, e.g.
 			// "Rifleman (cost 12)" gives "12)" and then 12. Changing that text format breaks this
 			// parse.
-			string s = toolStripMenuItem.Text.Split(new string[1] { " (cost " }, StringSplitOptions.None)[1];
-			int num = Convert.ToInt32(s.TrimEnd(')'));
-			if (num > _missiondata.Currency)
+			string costText = toolStripMenuItem.Text.Split(new string[1] { " (cost " }, StringSplitOptions.None)[1];
+			int cost = Convert.ToInt32(costText.TrimEnd(')'));
+			if (cost > _missiondata.Currency)
 			{
 				MessageBox.Show("This item is too expensive.", "Not Procured");
 				return;
@@ -467,32 +467,32 @@ namespace CampaignGenerator
 				}
 				Entity entity = entityManager.AddHuman(name, firstPlayer);
 				squad.AddMember(entity);
-				_missiondata.Currency -= num;
+				_missiondata.Currency -= cost;
 				lblCurrency.Text = "Procurement Points: " + _missiondata.Currency;
 				fillUnitTree(treeUnits, _missiondata);
 			}
 			else if (selectedNode.Name.StartsWith("e") && selectedNode.Name.IndexOf("h") == -1)
 			{
-				int unitIndex2 = getUnitIndex(selectedNode);
-				Entity entity2 = entityManager.getEntity(unitIndex2);
-				Squad crew = entity2.Crew;
+				int vehicleIndex = getUnitIndex(selectedNode);
+				Entity vehicle = entityManager.getEntity(vehicleIndex);
+				Squad crew = vehicle.Crew;
 				// The new soldier takes the first free seat.
-				List<string> availableSeats = entityManager.getAvailableSeats(unitIndex2);
+				List<string> availableSeats = entityManager.getAvailableSeats(vehicleIndex);
 				if (availableSeats.Count < 1)
 				{
 					MessageBox.Show("Cannot add more soldiers to this crew", "Crew Full");
 					return;
 				}
-				Entity entity3 = entityManager.AddHuman(name, firstPlayer);
-				entity3.Seat = availableSeats[0];
-				entity3.Parent = entity2;
+				Entity soldier = entityManager.AddHuman(name, firstPlayer);
+				soldier.Seat = availableSeats[0];
+				soldier.Parent = vehicle;
 				// The soldier is linked to the vehicle through Parent even when the vehicle has no
 				// crew squad. fillUnitTree then finds it through the Parent scan in squadToNodes.
 				if (crew != null)
 				{
-					crew.AddMember(entity3);
+					crew.AddMember(soldier);
 				}
-				_missiondata.Currency -= num;
+				_missiondata.Currency -= cost;
 				lblCurrency.Text = "Procurement Points: " + _missiondata.Currency;
 				fillUnitTree(treeUnits, _missiondata);
 			}
@@ -509,7 +509,7 @@ namespace CampaignGenerator
 			// The array is sized first by counting parent-linked soldiers with the same filter as
 			// the fill loop below, so both loops must keep identical conditions or the array will
 			// be short or have null slots.
-			int num = 0;
+			int count = 0;
 			if (parent != null)
 			{
 				for (int i = 0; i < entitymanager.getCount(); i++)
@@ -517,66 +517,66 @@ namespace CampaignGenerator
 					Entity entity = entitymanager.getEntity(i);
 					if (entity.Human && entity.player.Number == 1 && entity.squad == null && entity.Parent != null && entity.Parent.Equals(parent))
 					{
-						num++;
+						count++;
 					}
 				}
 			}
 			if (squad != null)
 			{
-				num += squad.Members.Count;
+				count += squad.Members.Count;
 			}
-			TreeNode[] array = new TreeNode[num];
-			int num2 = 0;
+			TreeNode[] nodes = new TreeNode[count];
+			int next = 0;
 			if (squad != null)
 			{
 				foreach (Entity member in squad.Members)
 				{
-					int num3 = squad.Members.IndexOf(member);
+					int memberIndex = squad.Members.IndexOf(member);
 					string text = member.Type;
 					if (member.Parent != null && member.Seat != null)
 					{
 						text = "(" + member.Seat + ") " + text;
 					}
 					TreeNode treeNode = new TreeNode(text);
-					treeNode.Name = type + index + "h" + num3;
-					EntityType entityTypeFromType = entitymanager.getEntityTypeFromType(member.Type);
-					if (entityTypeFromType != null)
+					treeNode.Name = type + index + "h" + memberIndex;
+					EntityType memberType = entitymanager.getEntityTypeFromType(member.Type);
+					if (memberType != null)
 					{
-						treeNode.ImageKey = entityTypeFromType.type;
-						treeNode.SelectedImageKey = entityTypeFromType.type;
+						treeNode.ImageKey = memberType.type;
+						treeNode.SelectedImageKey = memberType.type;
 					}
-					// Members take slots 0..Count-1 by squad position. num2 then starts the
+					// Members take slots 0..Count-1 by squad position. next then starts the
 					// parent-linked soldiers right after them.
-					array[num3] = treeNode;
-					num2++;
+					nodes[memberIndex] = treeNode;
+					next++;
 				}
 			}
 			if (parent != null)
 			{
 				for (int j = 0; j < entitymanager.getCount(); j++)
 				{
-					Entity entity2 = entitymanager.getEntity(j);
-					if (entity2.Human && entity2.player.Number == 1 && entity2.squad == null && entity2.Parent != null && entity2.Parent.Equals(parent))
+					Entity soldier = entitymanager.getEntity(j);
+					if (soldier.Human && soldier.player.Number == 1 && soldier.squad == null && soldier.Parent != null && soldier.Parent.Equals(parent))
 					{
-						string text2 = entity2.Type;
-						if (entity2.Parent != null && entity2.Seat != null)
+						string soldierText = soldier.Type;
+						if (soldier.Parent != null && soldier.Seat != null)
 						{
-							text2 = "(" + entity2.Seat + ") " + text2;
+							soldierText = "(" + soldier.Seat + ") " + soldierText;
 						}
-						TreeNode treeNode2 = new TreeNode(text2);
-						treeNode2.Name = "h" + j;
-						EntityType entityTypeFromType2 = entitymanager.getEntityTypeFromType(entity2.Type);
-						if (entityTypeFromType2 != null)
+						TreeNode soldierNode = new TreeNode(soldierText);
+						soldierNode.Name = "h" + j;
+						EntityType soldierType = entitymanager.getEntityTypeFromType(soldier.Type);
+						if (soldierType != null)
 						{
-							treeNode2.ImageKey = entityTypeFromType2.type;
-							treeNode2.SelectedImageKey = entityTypeFromType2.type;
+							soldierNode.ImageKey = soldierType.type;
+							soldierNode.SelectedImageKey = soldierType.type;
 						}
-						array[num2] = treeNode2;
-						num2++;
+						nodes[next] = soldierNode;
+						next++;
 					}
 				}
 			}
-			return array;
+			return nodes;
 		}
 
 		/// <summary>
@@ -597,15 +597,15 @@ namespace CampaignGenerator
 			{
 				return 1;
 			}
-			int num = x.category.CompareTo(y.category);
-			if (num != 0)
+			int result = x.category.CompareTo(y.category);
+			if (result != 0)
 			{
-				return num;
+				return result;
 			}
-			num = (x.value / 10).CompareTo(y.value / 10);
-			if (num != 0)
+			result = (x.value / 10).CompareTo(y.value / 10);
+			if (result != 0)
 			{
-				return num;
+				return result;
 			}
 			return x.name.CompareTo(y.name);
 		}
@@ -623,37 +623,37 @@ namespace CampaignGenerator
 			firstPlayer.SquadTypes.Sort(CompareTypes);
 			for (int i = 0; i < firstPlayer.VehicleTypes.Count; i++)
 			{
-				EntityType entityType = firstPlayer.VehicleTypes[i];
-				ListViewItem listViewItem = new ListViewItem(entityType.name);
+				EntityType vehicleType = firstPlayer.VehicleTypes[i];
+				ListViewItem vehicleItem = new ListViewItem(vehicleType.name);
 				// The amount shown is the purchase limit. btnProcure_Click reads it back from this
 				// column and decrements it there, so the list view is the only record of stock
 				// left this session.
-				listViewItem.SubItems.Add(_missiondata.getAmount(entityType.rarity).ToString());
-				listViewItem.SubItems.Add(entityType.value.ToString());
-				listViewItem.ImageKey = entityType.type;
-				listViewPool.Items.Add(listViewItem);
+				vehicleItem.SubItems.Add(_missiondata.getAmount(vehicleType.rarity).ToString());
+				vehicleItem.SubItems.Add(vehicleType.value.ToString());
+				vehicleItem.ImageKey = vehicleType.type;
+				listViewPool.Items.Add(vehicleItem);
 			}
 			for (int j = 0; j < firstPlayer.SquadTypes.Count; j++)
 			{
-				EntityType entityType2 = firstPlayer.SquadTypes[j];
-				ListViewItem listViewItem2 = new ListViewItem(entityType2.name);
-				listViewItem2.SubItems.Add(_missiondata.getAmount(entityType2.rarity).ToString());
-				listViewItem2.SubItems.Add(entityType2.value.ToString());
+				EntityType squadType = firstPlayer.SquadTypes[j];
+				ListViewItem squadItem = new ListViewItem(squadType.name);
+				squadItem.SubItems.Add(_missiondata.getAmount(squadType.rarity).ToString());
+				squadItem.SubItems.Add(squadType.value.ToString());
 				// Squad rows use the type name as their image key, while vehicle rows use the
 				// type.
-				listViewItem2.ImageKey = entityType2.name;
-				listViewPool.Items.Add(listViewItem2);
+				squadItem.ImageKey = squadType.name;
+				listViewPool.Items.Add(squadItem);
 			}
 			EntityType randomAircraft = _missiondata.getRandomAircraft(_missiondata.getFirstPlayer());
 			if (randomAircraft != null)
 			{
-				ListViewItem listViewItem3 = new ListViewItem("Close Air Support (This Battle Only)");
+				ListViewItem airItem = new ListViewItem("Close Air Support (This Battle Only)");
 				// Air support is offered 1 to 3 times, chosen at random each time the panel is
 				// built, at a fixed cost of 25.
-				int num = Campaign.random.Next(3) + 1;
-				listViewItem3.SubItems.Add(num.ToString());
-				listViewItem3.SubItems.Add("25");
-				listViewPool.Items.Add(listViewItem3);
+				int sorties = Campaign.random.Next(3) + 1;
+				airItem.SubItems.Add(sorties.ToString());
+				airItem.SubItems.Add("25");
+				listViewPool.Items.Add(airItem);
 			}
 		}
 
@@ -665,17 +665,17 @@ namespace CampaignGenerator
 				return;
 			}
 			ListView.SelectedListViewItemCollection selectedItems = listViewPool.SelectedItems;
-			string text = selectedItems[0].Text;
+			string name = selectedItems[0].Text;
 			// Stock and cost are parsed back from the displayed sub-items, column 1 for amount and
 			// column 2 for cost.
-			int num = Convert.ToInt32(selectedItems[0].SubItems[1].Text);
-			int num2 = Convert.ToInt32(selectedItems[0].SubItems[2].Text);
-			if (num == 0)
+			int amount = Convert.ToInt32(selectedItems[0].SubItems[1].Text);
+			int cost = Convert.ToInt32(selectedItems[0].SubItems[2].Text);
+			if (amount == 0)
 			{
 				MessageBox.Show("This item is not available.", "Not Procured");
 				return;
 			}
-			if (num2 > _missiondata.Currency)
+			if (cost > _missiondata.Currency)
 			{
 				MessageBox.Show("This item is too expensive.", "Not Procured");
 				return;
@@ -686,7 +686,7 @@ namespace CampaignGenerator
 			// Air support is added for player 3 and is not counted against the unit limit. Its
 			// aircraft is picked again here, so it can differ from the one tested in
 			// fillForcePool.
-			if (text.Equals("Close Air Support (This Battle Only)"))
+			if (name.Equals("Close Air Support (This Battle Only)"))
 			{
 				Player player = _missiondata.getPlayer(Constants.IDPlayerAlly);
 				EntityType randomAircraft = _missiondata.getRandomAircraft(player);
@@ -705,40 +705,40 @@ namespace CampaignGenerator
 				// The top-level node count stands in for the unit count. One node is subtracted if
 				// air support was bought, since its node is also top level. Only a single
 				// subtraction is made, however many sorties were bought.
-				int num3 = treeUnits.Nodes.Count;
+				int unitCount = treeUnits.Nodes.Count;
 				if (_airsupport)
 				{
-					num3--;
+					unitCount--;
 				}
-				if (num3 >= _campaign.MaxPlayerUnits)
+				if (unitCount >= _campaign.MaxPlayerUnits)
 				{
 					MessageBox.Show("Player unit limit exceeded.", "Not Procured");
 					return;
 				}
 				// The name is tried first as a vehicle of the player's nation, then as a squad
 				// type.
-				EntityType entityTypeFromName = entityManager.getEntityTypeFromName(text, firstPlayer.Nation.Id);
-				if (entityTypeFromName != null)
+				EntityType vehicleType = entityManager.getEntityTypeFromName(name, firstPlayer.Nation.Id);
+				if (vehicleType != null)
 				{
-					entityManager.AddVehicle(entityTypeFromName, firstPlayer);
+					entityManager.AddVehicle(vehicleType, firstPlayer);
 				}
 				else
 				{
-					EntityType entityTypeFromName2 = squadManager.getEntityTypeFromName(text);
-					if (entityTypeFromName2 != null)
+					EntityType squadType = squadManager.getEntityTypeFromName(name);
+					if (squadType != null)
 					{
-						squadManager.AddSquad(entityTypeFromName2, firstPlayer);
+						squadManager.AddSquad(squadType, firstPlayer);
 					}
 					else
 					{
-						MessageBox.Show("Error: " + text + " not found.", "Type Not Found");
+						MessageBox.Show("Error: " + name + " not found.", "Type Not Found");
 						return;
 					}
 				}
 			}
-			_missiondata.Currency -= num2;
-			num--;
-			selectedItems[0].SubItems[1].Text = num.ToString();
+			_missiondata.Currency -= cost;
+			amount--;
+			selectedItems[0].SubItems[1].Text = amount.ToString();
 			lblCurrency.Text = "Procurement Points: " + _missiondata.Currency;
 			fillUnitTree(treeUnits, _missiondata);
 		}
@@ -761,7 +761,7 @@ namespace CampaignGenerator
 				Entity entity = entityManager.getEntity(unitIndex);
 				EntityType entityType = entityManager.getEntityType(unitIndex);
 				DialogResult dialogResult = DialogResult.No;
-				int num = 0;
+				int refund = 0;
 				if (entityType.category == 8)
 				{
 					MessageBox.Show("You cannot disband a close air support mission.", "Unable to Disband");
@@ -771,8 +771,8 @@ namespace CampaignGenerator
 					// Own-nation units refund 75% of value, e.g. 60 gives 45. Foreign units worth
 					// 40 or more refund 25%, e.g. 60 gives 15. Cheaper foreign units refund
 					// nothing.
-					num = Convert.ToInt32(entityType.value * 0.75);
-					dialogResult = MessageBox.Show("Are you sure you want to disband this unit for " + num + " points?", "Disband Unit?", MessageBoxButtons.YesNo);
+					refund = Convert.ToInt32(entityType.value * 0.75);
+					dialogResult = MessageBox.Show("Are you sure you want to disband this unit for " + refund + " points?", "Disband Unit?", MessageBoxButtons.YesNo);
 				}
 				else if (entityType.value < 40)
 				{
@@ -780,15 +780,15 @@ namespace CampaignGenerator
 				}
 				else
 				{
-					num = Convert.ToInt32(entityType.value * 0.25);
-					dialogResult = MessageBox.Show("Are you sure you want to disband this unit for " + num + " points?", "Disband Unit?", MessageBoxButtons.YesNo);
+					refund = Convert.ToInt32(entityType.value * 0.25);
+					dialogResult = MessageBox.Show("Are you sure you want to disband this unit for " + refund + " points?", "Disband Unit?", MessageBoxButtons.YesNo);
 				}
 				if (dialogResult == DialogResult.Yes)
 				{
 					// Removing by list index shifts later entities, which is why the tree is
 					// always rebuilt at the end of this method.
 					entityManager.RemoveEntity(unitIndex);
-					_missiondata.Currency += num;
+					_missiondata.Currency += refund;
 					lblCurrency.Text = "Procurement Points: " + _missiondata.Currency;
 					displayUnitInfo(_missiondata, null, picUnit, txtUnit);
 				}
@@ -796,8 +796,8 @@ namespace CampaignGenerator
 			else if (selectedNode.Name.StartsWith("s"))
 			{
 				SquadManager squadManager = _missiondata.getSquadManager();
-				DialogResult dialogResult2 = MessageBox.Show("You do not receive any procurement points for disbanding a squad.\nAre you sure you want to disband this squad for 0 points?", "Disband Squad?", MessageBoxButtons.YesNo);
-				if (dialogResult2 == DialogResult.Yes)
+				DialogResult dialogResult = MessageBox.Show("You do not receive any procurement points for disbanding a squad.\nAre you sure you want to disband this squad for 0 points?", "Disband Squad?", MessageBoxButtons.YesNo);
+				if (dialogResult == DialogResult.Yes)
 				{
 					squadManager.RemoveSquad(unitIndex);
 					displayUnitInfo(_missiondata, null, picUnit, txtUnit);
@@ -805,11 +805,11 @@ namespace CampaignGenerator
 			}
 			else if (selectedNode.Name.StartsWith("h"))
 			{
-				EntityManager entityManager2 = _missiondata.getEntityManager();
-				DialogResult dialogResult3 = MessageBox.Show("You do not receive any procurement points for releasing a soldier.\nAre you sure you want to release this soldier for 0 points?", "Release Soldier?", MessageBoxButtons.YesNo);
-				if (dialogResult3 == DialogResult.Yes)
+				EntityManager entityManager = _missiondata.getEntityManager();
+				DialogResult dialogResult = MessageBox.Show("You do not receive any procurement points for releasing a soldier.\nAre you sure you want to release this soldier for 0 points?", "Release Soldier?", MessageBoxButtons.YesNo);
+				if (dialogResult == DialogResult.Yes)
 				{
-					entityManager2.RemoveEntity(unitIndex);
+					entityManager.RemoveEntity(unitIndex);
 					displayUnitInfo(_missiondata, null, picUnit, txtUnit);
 				}
 			}
@@ -855,22 +855,22 @@ namespace CampaignGenerator
 					}
 					else if (selectedNode.Name.StartsWith("e"))
 					{
-						Entity entity2 = entityManager.getEntity(unitIndex);
+						Entity entity = entityManager.getEntity(unitIndex);
 						EntityType entityType = entityManager.getEntityType(unitIndex);
-						frmDetails frmDetails2 = new frmDetails(entity2, entityType, _missiondata.Currency);
-						frmDetails2.ShowDialog();
-						entity2 = frmDetails2.getEntity();
-						_missiondata.Currency = frmDetails2.getCurrency();
+						frmDetails frmDetails = new frmDetails(entity, entityType, _missiondata.Currency);
+						frmDetails.ShowDialog();
+						entity = frmDetails.getEntity();
+						_missiondata.Currency = frmDetails.getCurrency();
 						lblCurrency.Text = "Procurement Points: " + _missiondata.Currency;
 					}
 					else if (selectedNode.Name.StartsWith("h"))
 					{
-						Entity entity3 = entityManager.getEntity(unitIndex);
-						EntityType entityTypeFromType = entityManager.getEntityTypeFromType(entity3.Type);
-						frmDetails frmDetails3 = new frmDetails(entity3, entityTypeFromType, _missiondata.Currency);
-						frmDetails3.ShowDialog();
-						entity3 = frmDetails3.getEntity();
-						_missiondata.Currency = frmDetails3.getCurrency();
+						Entity entity = entityManager.getEntity(unitIndex);
+						EntityType entityType = entityManager.getEntityTypeFromType(entity.Type);
+						frmDetails frmDetails = new frmDetails(entity, entityType, _missiondata.Currency);
+						frmDetails.ShowDialog();
+						entity = frmDetails.getEntity();
+						_missiondata.Currency = frmDetails.getCurrency();
 						lblCurrency.Text = "Procurement Points: " + _missiondata.Currency;
 					}
 				}
@@ -911,22 +911,22 @@ namespace CampaignGenerator
 				if (unitIndex != -1 && squad != null)
 				{
 					Entity member = squad.getMember(unitIndex);
-					EntityType entityTypeFromType = entityManager.getEntityTypeFromType(member.Type);
-					if (entityTypeFromType != null)
+					EntityType memberType = entityManager.getEntityTypeFromType(member.Type);
+					if (memberType != null)
 					{
 						string path = null;
-						if (entityTypeFromType.picture != null)
+						if (memberType.picture != null)
 						{
 							// A member with no picture gets a null path. File.Exists returns false
 							// for null, so no image is loaded.
-							path = Application.StartupPath + "\\" + entityTypeFromType.picture;
+							path = Application.StartupPath + "\\" + memberType.picture;
 						}
 						if (File.Exists(path))
 						{
 							Bitmap image = new Bitmap(path.Replace('\\', '/'));
 							picturebox.Image = image;
 						}
-						textbox.Text = entityTypeFromType.description.TrimEnd() + formatDatesofService(entityTypeFromType);
+						textbox.Text = memberType.description.TrimEnd() + formatDatesofService(memberType);
 					}
 				}
 			}
@@ -936,15 +936,15 @@ namespace CampaignGenerator
 				// Air support nodes show no picture or text.
 				if (entityType.category != 8)
 				{
-					string text = Application.StartupPath + "\\icon\\" + entityType.type + ".jpg";
+					string path = Application.StartupPath + "\\icon\\" + entityType.type + ".jpg";
 					if (entityType.picture != null)
 					{
-						text = Application.StartupPath + "\\" + entityType.picture;
+						path = Application.StartupPath + "\\" + entityType.picture;
 					}
-					if (File.Exists(text))
+					if (File.Exists(path))
 					{
-						Bitmap image2 = new Bitmap(text.Replace('\\', '/'));
-						picturebox.Image = image2;
+						Bitmap image = new Bitmap(path.Replace('\\', '/'));
+						picturebox.Image = image;
 					}
 					textbox.Text = entityType.description.TrimEnd() + formatDatesofService(entityType);
 				}
@@ -1001,7 +1001,7 @@ namespace CampaignGenerator
 			TreeNode nodeAt = treeView.GetNodeAt(point);
 			if (nodeAt.Name.IndexOf("s") > -1 && nodeAt.Name.IndexOf("h") == -1)
 			{
-				TreeNode treeNode = (TreeNode)e.Data.GetData(typeof(TreeNode));
+				TreeNode draggedNode = (TreeNode)e.Data.GetData(typeof(TreeNode));
 				int unitIndex = getUnitIndex(nodeAt);
 				EntityManager entityManager = _missiondata.getEntityManager();
 				SquadManager squadManager = _missiondata.getSquadManager();
@@ -1012,44 +1012,44 @@ namespace CampaignGenerator
 					MessageBox.Show("Cannot add more than 8 soldiers to a squad", "Squad Full");
 					return;
 				}
-				if (treeNode.Name.IndexOf("h") > -1 && nodeAt.Name.IndexOf("h") == -1)
+				if (draggedNode.Name.IndexOf("h") > -1 && nodeAt.Name.IndexOf("h") == -1)
 				{
-					int unitIndex2 = getUnitIndex(treeNode);
-					Entity entity = null;
-					if (treeNode.Name.StartsWith("s"))
+					int sourceIndex = getUnitIndex(draggedNode);
+					Entity soldier = null;
+					if (draggedNode.Name.StartsWith("s"))
 					{
-						Squad squad2 = squadManager.getSquad(unitIndex2);
-						int memberIndex = getMemberIndex(treeNode);
-						if (memberIndex != -1 && squad2 != null)
+						Squad sourceSquad = squadManager.getSquad(sourceIndex);
+						int memberIndex = getMemberIndex(draggedNode);
+						if (memberIndex != -1 && sourceSquad != null)
 						{
-							entity = squad2.getMember(memberIndex);
+							soldier = sourceSquad.getMember(memberIndex);
 						}
 					}
-					else if (treeNode.Name.StartsWith("e"))
+					else if (draggedNode.Name.StartsWith("e"))
 					{
-						Entity entity2 = entityManager.getEntity(unitIndex2);
-						Squad crew = entity2.Crew;
-						int memberIndex2 = getMemberIndex(treeNode);
-						if (memberIndex2 != -1 && crew != null)
+						Entity sourceVehicle = entityManager.getEntity(sourceIndex);
+						Squad sourceCrew = sourceVehicle.Crew;
+						int memberIndex = getMemberIndex(draggedNode);
+						if (memberIndex != -1 && sourceCrew != null)
 						{
-							entity = crew.getMember(memberIndex2);
+							soldier = sourceCrew.getMember(memberIndex);
 						}
 					}
 					else
 					{
 						// A loose "h<j>" node indexes the entity list directly.
-						entity = entityManager.getEntity(unitIndex2);
+						soldier = entityManager.getEntity(sourceIndex);
 					}
-					if (entity != null && entity.squad != null)
+					if (soldier != null && soldier.squad != null)
 					{
-						Squad squad3 = entity.squad;
-						squad3.RemoveMember(entity);
+						Squad oldSquad = soldier.squad;
+						oldSquad.RemoveMember(soldier);
 					}
 					// Seat and Parent are cleared so the soldier no longer counts as riding in a
 					// vehicle once it is in a squad.
-					entity.Seat = null;
-					entity.Parent = null;
-					squad.AddMember(entity);
+					soldier.Seat = null;
+					soldier.Parent = null;
+					squad.AddMember(soldier);
 					fillUnitTree(treeUnits, _missiondata);
 				}
 			}
@@ -1059,59 +1059,59 @@ namespace CampaignGenerator
 				{
 					return;
 				}
-				TreeNode treeNode2 = (TreeNode)e.Data.GetData(typeof(TreeNode));
-				int unitIndex3 = getUnitIndex(nodeAt);
-				EntityManager entityManager2 = _missiondata.getEntityManager();
-				SquadManager squadManager2 = _missiondata.getSquadManager();
-				Entity entity3 = entityManager2.getEntity(unitIndex3);
-				Squad crew2 = entity3.Crew;
-				List<string> availableSeats = entityManager2.getAvailableSeats(unitIndex3);
+				TreeNode draggedNode = (TreeNode)e.Data.GetData(typeof(TreeNode));
+				int vehicleIndex = getUnitIndex(nodeAt);
+				EntityManager entityManager = _missiondata.getEntityManager();
+				SquadManager squadManager = _missiondata.getSquadManager();
+				Entity vehicle = entityManager.getEntity(vehicleIndex);
+				Squad crew = vehicle.Crew;
+				List<string> availableSeats = entityManager.getAvailableSeats(vehicleIndex);
 				if (availableSeats.Count < 1)
 				{
 					MessageBox.Show("Cannot add more soldiers to this crew", "Crew Full");
 					return;
 				}
-				if (treeNode2.Name.IndexOf("h") <= -1 || nodeAt.Name.IndexOf("h") != -1)
+				if (draggedNode.Name.IndexOf("h") <= -1 || nodeAt.Name.IndexOf("h") != -1)
 				{
 					return;
 				}
-				int unitIndex4 = getUnitIndex(treeNode2);
-				Entity entity4 = null;
-				if (treeNode2.Name.StartsWith("s"))
+				int sourceIndex = getUnitIndex(draggedNode);
+				Entity soldier = null;
+				if (draggedNode.Name.StartsWith("s"))
 				{
-					Squad squad4 = squadManager2.getSquad(unitIndex4);
-					int memberIndex3 = getMemberIndex(treeNode2);
-					if (memberIndex3 != -1 && squad4 != null)
+					Squad sourceSquad = squadManager.getSquad(sourceIndex);
+					int memberIndex = getMemberIndex(draggedNode);
+					if (memberIndex != -1 && sourceSquad != null)
 					{
-						entity4 = squad4.getMember(memberIndex3);
+						soldier = sourceSquad.getMember(memberIndex);
 					}
 				}
-				else if (treeNode2.Name.StartsWith("e"))
+				else if (draggedNode.Name.StartsWith("e"))
 				{
-					Entity entity5 = entityManager2.getEntity(unitIndex4);
-					Squad crew3 = entity5.Crew;
-					int memberIndex4 = getMemberIndex(treeNode2);
-					if (memberIndex4 != -1 && crew3 != null)
+					Entity sourceVehicle = entityManager.getEntity(sourceIndex);
+					Squad sourceCrew = sourceVehicle.Crew;
+					int memberIndex = getMemberIndex(draggedNode);
+					if (memberIndex != -1 && sourceCrew != null)
 					{
-						entity4 = crew3.getMember(memberIndex4);
+						soldier = sourceCrew.getMember(memberIndex);
 					}
 				}
 				else
 				{
-					entity4 = entityManager2.getEntity(unitIndex4);
+					soldier = entityManager.getEntity(sourceIndex);
 				}
-				if (entity4 != null && entity4.squad != null)
+				if (soldier != null && soldier.squad != null)
 				{
-					Squad squad5 = entity4.squad;
-					squad5.RemoveMember(entity4);
+					Squad oldSquad = soldier.squad;
+					oldSquad.RemoveMember(soldier);
 				}
 				// A moved soldier takes the first free seat and is linked to the vehicle even when
 				// the vehicle has no crew squad.
-				entity4.Seat = availableSeats[0];
-				entity4.Parent = entity3;
-				if (crew2 != null)
+				soldier.Seat = availableSeats[0];
+				soldier.Parent = vehicle;
+				if (crew != null)
 				{
-					crew2.AddMember(entity4);
+					crew.AddMember(soldier);
 				}
 				fillUnitTree(treeUnits, _missiondata);
 			}
@@ -1130,46 +1130,46 @@ namespace CampaignGenerator
 				return;
 			}
 			ListView.SelectedListViewItemCollection selectedItems = listViewPool.SelectedItems;
-			string text = selectedItems[0].Text;
+			string name = selectedItems[0].Text;
 			EntityManager entityManager = _missiondata.getEntityManager();
 			// Vehicle, squad and air support lookups run in turn, and each one overwrites the
 			// picture and text set by the one before.
-			EntityType entityTypeFromName = entityManager.getEntityTypeFromName(text, _missiondata.getFirstPlayer().Nation.Id);
+			EntityType entityTypeFromName = entityManager.getEntityTypeFromName(name, _missiondata.getFirstPlayer().Nation.Id);
 			if (entityTypeFromName != null)
 			{
-				string text2 = Application.StartupPath + "\\icon\\" + entityTypeFromName.type + ".jpg";
+				string path = Application.StartupPath + "\\icon\\" + entityTypeFromName.type + ".jpg";
 				if (entityTypeFromName.picture != null)
 				{
-					text2 = Application.StartupPath + "\\" + entityTypeFromName.picture;
+					path = Application.StartupPath + "\\" + entityTypeFromName.picture;
 				}
-				if (File.Exists(text2))
+				if (File.Exists(path))
 				{
-					Bitmap image = new Bitmap(text2.Replace('\\', '/'));
+					Bitmap image = new Bitmap(path.Replace('\\', '/'));
 					picPool.Image = image;
 				}
 				txtPool.Text = entityTypeFromName.description.TrimEnd() + formatDatesofService(entityTypeFromName);
 			}
 			SquadManager squadManager = _missiondata.getSquadManager();
-			entityTypeFromName = squadManager.getEntityTypeFromName(text);
+			entityTypeFromName = squadManager.getEntityTypeFromName(name);
 			if (entityTypeFromName != null)
 			{
 				string path = Application.StartupPath + "\\" + entityTypeFromName.picture;
 				if (File.Exists(path))
 				{
-					Bitmap image2 = new Bitmap(path.Replace('\\', '/'));
-					picPool.Image = image2;
+					Bitmap image = new Bitmap(path.Replace('\\', '/'));
+					picPool.Image = image;
 				}
 				txtPool.Text = entityTypeFromName.description.TrimEnd() + formatDatesofService(entityTypeFromName);
 			}
-			if (text.IndexOf("Close Air Support") > -1)
+			if (name.IndexOf("Close Air Support") > -1)
 			{
-				string text3 = Application.StartupPath + "\\icon\\AirSupport.jpg";
-				if (File.Exists(text3))
+				string path = Application.StartupPath + "\\icon\\AirSupport.jpg";
+				if (File.Exists(path))
 				{
-					Bitmap image3 = new Bitmap(text3.Replace('\\', '/'));
-					picPool.Image = image3;
+					Bitmap image = new Bitmap(path.Replace('\\', '/'));
+					picPool.Image = image;
 				}
-				txtPool.Text = text;
+				txtPool.Text = name;
 			}
 		}
 
@@ -1226,30 +1226,30 @@ namespace CampaignGenerator
 					{
 						if (selectedNode.Name.StartsWith("e"))
 						{
-							Entity entity2 = entityManager.getEntity(unitIndex);
-							Squad crew = entity2.Crew;
-							entity2.Inventory = null;
+							Entity vehicle = entityManager.getEntity(unitIndex);
+							Squad crew = vehicle.Crew;
+							vehicle.Inventory = null;
 							if (crew != null)
 							{
-								foreach (Entity member2 in crew.Members)
+								foreach (Entity member in crew.Members)
 								{
-									member2.Inventory = null;
+									member.Inventory = null;
 								}
 							}
 						}
 						else if (selectedNode.Name.StartsWith("s"))
 						{
-							SquadManager squadManager2 = _missiondata.getSquadManager();
-							Squad squad2 = squadManager2.getSquad(unitIndex);
-							foreach (Entity member3 in squad2.Members)
+							SquadManager squadManager = _missiondata.getSquadManager();
+							Squad squad = squadManager.getSquad(unitIndex);
+							foreach (Entity member in squad.Members)
 							{
-								member3.Inventory = null;
+								member.Inventory = null;
 							}
 						}
 						else if (selectedNode.Name.StartsWith("h"))
 						{
-							Entity entity3 = entityManager.getEntity(unitIndex);
-							entity3.Inventory = null;
+							Entity soldier = entityManager.getEntity(unitIndex);
+							soldier.Inventory = null;
 						}
 					}
 				}
