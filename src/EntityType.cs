@@ -130,9 +130,9 @@ namespace CampaignGenerator
             // Texture numbers count only when a texture file is also set.
             if (texfile != null && texnumber != null)
             {
-                foreach (string min in this.texnumber.Split(','))
+                foreach (string number in this.texnumber.Split(','))
                 {
-                    if (min.Equals(TextureNumber))
+                    if (number.Equals(TextureNumber))
                     {
                         return true;
                     }                

@@ -190,7 +190,7 @@ namespace CampaignGenerator
 				//--------------------------------
 				//CREATE VEHICLES AND SQUADS
 				//--------------------------------
-				Player comp = _players[i];
+				Player player = _players[i];
 				int forceAmount = _maxplayerunits;
 				if (i > 0) { //computer
 					forceAmount += _settings.UnitsRandomComputerBonus; //reward the computer in random battles
@@ -218,14 +218,14 @@ namespace CampaignGenerator
 				if (amount > 0) {
 					// Rounds the scaled amount; example 3 times 1.5 gives 4.5, rounded to 4, and
 					// never below 1.
-					amount = Convert.ToInt32(Convert.ToSingle(amount) * comp.ForceMultiplier);
+					amount = Convert.ToInt32(Convert.ToSingle(amount) * player.ForceMultiplier);
 					amount = Math.Max(1,amount);
 				
 					int squads = 0;
 					int vehicles = 0;
-					if (comp.Category < 0) {
+					if (player.Category < 0) {
 						squads = amount;
-					} else if (comp.Category == 4 || comp.Category == 5) { //attack and counterattack
+					} else if (player.Category == 4 || player.Category == 5) { //attack and counterattack
 						int half = amount / 2;
 						squads = Campaign.random.Next(half+1);
 						vehicles = amount - squads;
@@ -234,16 +234,16 @@ namespace CampaignGenerator
 						vehicles = amount - squads;
 					}
 					
-					if (comp.VehicleTypes.Count > 0) {
+					if (player.VehicleTypes.Count > 0) {
 						for (int a = 0; a < vehicles; a++) {
-							EntityType et = getRandomVehicle(comp,_trend);
-							if (et != null) _entitymanager.AddVehicle(et,comp);
+							EntityType et = getRandomVehicle(player,_trend);
+							if (et != null) _entitymanager.AddVehicle(et,player);
 						}
 					}
-					if (comp.SquadTypes.Count > 0) {
+					if (player.SquadTypes.Count > 0) {
 						for (int a = 0; a < squads; a++) {
-							EntityType est = getRandomSquad(comp);
-							_squadmanager.AddSquad(est, comp);
+							EntityType est = getRandomSquad(player);
+							_squadmanager.AddSquad(est, player);
 						}
 					}
 				}
@@ -254,15 +254,15 @@ namespace CampaignGenerator
 				if (_settings.UnitsReserveComputerBonus > 0) {
 					amount = Campaign.random.Next(_settings.UnitsReserveComputerBonus);
 					if (amount > 0 && i > 0) {
-						amount = Convert.ToInt32(Convert.ToSingle(amount) * comp.ForceMultiplier);
+						amount = Convert.ToInt32(Convert.ToSingle(amount) * player.ForceMultiplier);
 						amount = Math.Max(1,amount);
 						
 						int squads = 0;
 						int vehicles = 0;
 						
-						if (comp.Category < 0) {
+						if (player.Category < 0) {
 							squads = amount;
-						} else if (comp.Category == 4 || comp.Category == 5) { //attack and counterattack
+						} else if (player.Category == 4 || player.Category == 5) { //attack and counterattack
 							int half = amount / 2;
 							squads = Campaign.random.Next(half+1);
 							vehicles = amount - squads;
@@ -273,19 +273,19 @@ namespace CampaignGenerator
 							vehicles = amount - squads;
 						}
 						
-						if (comp.VehicleTypes.Count > 0) {
+						if (player.VehicleTypes.Count > 0) {
 							for (int a = 0; a < vehicles; a++) {
-								EntityType et = getRandomVehicle(comp,_trend);
+								EntityType et = getRandomVehicle(player,_trend);
 								if (et != null) {
-									_entitymanager.AddVehicle(et,comp,true);
+									_entitymanager.AddVehicle(et,player,true);
 									_reserve = true;
 								}
 							}
 						}
-						if (comp.SquadTypes.Count > 0) {
+						if (player.SquadTypes.Count > 0) {
 							for (int a = 0; a < squads; a++) {
-								EntityType est = getRandomSquad(comp);
-								_squadmanager.AddSquad(est, comp, true);
+								EntityType est = getRandomSquad(player);
+								_squadmanager.AddSquad(est, player, true);
 								_reserve = true;
 							}
 						}
@@ -360,11 +360,11 @@ namespace CampaignGenerator
 			// Map category 3 allows up to 12 civilians instead of up to 4.
 			if (_map.Category == 3) civs = Campaign.random.Next(13);
 			for (int i = 0; i < civs; i++) {
-				Player comp = getPlayer(7);
-				EntityType et = getRandomCivilian(comp);
+				Player civilians = getPlayer(7);
+				EntityType et = getRandomCivilian(civilians);
 				// Player 7 must exist and have a civilian type, since the result is used without a
 				// null check.
-				_entitymanager.AddHuman(et.type,comp);
+				_entitymanager.AddHuman(et.type,civilians);
 			}
 		}
 		

@@ -351,9 +351,9 @@ namespace CampaignGenerator
             if (this.cboOperation.SelectedIndex != 0 && (this.cboOperation.SelectedIndex - 1) < _availableTemplates.Count)
             {
                 // 0 means default behaviour of random selection
-                String selectedName = _availableTemplates.FindAll(delegate(OperationTemplate template) { return template.Name != null && template.Name != String.Empty; })[this.cboOperation.SelectedIndex - 1].XmlFilename;
+                String selectedFilename = _availableTemplates.FindAll(delegate(OperationTemplate template) { return template.Name != null && template.Name != String.Empty; })[this.cboOperation.SelectedIndex - 1].XmlFilename;
 
-                this._campaign.CurrentOperationTemplate = this._campaign.getOperationTemplate(selectedName);
+                this._campaign.CurrentOperationTemplate = this._campaign.getOperationTemplate(selectedFilename);
             }
             else
             {
@@ -505,7 +505,7 @@ namespace CampaignGenerator
             // 
             this.lblPlayer.Anchor = System.Windows.Forms.AnchorStyles.None;
             this.lblPlayer.AutoSize = true;
-            this.lblPlayer.DataBindings.Add(new System.Windows.Forms.Binding("Text", global::CampaignGenerator.Properties.Settings.Default, "PanelCampaign_playerNation", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+            this.lblPlayer.DataBindings.Add(new System.Windows.Forms.Binding("Text", global::CampaignGenerator.Properties.Settings.Default, "PanelCampaign_PlayerNation", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.lblPlayer.Location = new System.Drawing.Point(11, 14);
             this.lblPlayer.Name = "lblPlayer";
             this.lblPlayer.Size = new System.Drawing.Size(70, 13);

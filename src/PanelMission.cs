@@ -416,16 +416,16 @@ namespace CampaignGenerator
    else
    {
     // get map bounds
-    float xbound = _map.getBound(Map.Left);
-    float ybound = _map.getBound(Map.Top);
-    float qbound = _map.getBound(Map.Right);
-    float rbound = _map.getBound(Map.Bottom);
-    float xlen = qbound - xbound;
-    float ylen = rbound - ybound;
-    _x1 = xbound + xlen * buffer;
-    _y1 = ybound + ylen * buffer;
-    _x2 = qbound - xlen * buffer;
-    _y2 = rbound - ylen * buffer;
+    float leftbound = _map.getBound(Map.Left);
+    float topbound = _map.getBound(Map.Top);
+    float rightbound = _map.getBound(Map.Right);
+    float bottombound = _map.getBound(Map.Bottom);
+    float xlen = rightbound - leftbound;
+    float ylen = bottombound - topbound;
+    _x1 = leftbound + xlen * buffer;
+    _y1 = topbound + ylen * buffer;
+    _x2 = rightbound - xlen * buffer;
+    _y2 = bottombound - ylen * buffer;
     switch (_edge)
     {
      case (int)Edge.Left:

@@ -17,19 +17,19 @@ namespace CampaignGenerator
             return skies[index];
         }
 
-        public static string writeWeather(Settings _settings, Map _map)        
+        public static string writeWeather(Settings settings, Map map)        
         {
             // Must name the same file as the path below, relative to resource\set\environment and
             // without the extension. This name is what the caller gets back.
             string set = "single/DCG/DCGmission/DCGenvironment";
-            string file = _settings.GameFolder + "\\mods\\Campaign\\resource\\set\\environment\\single\\DCG\\DCGmission\\DCGenvironment.set";
+            string file = settings.GameFolder + "\\mods\\Campaign\\resource\\set\\environment\\single\\DCG\\DCGmission\\DCGenvironment.set";
             
 
             bool isNight = false;
             // Next(6) gives 0 to 5, so night comes one time in six unless night battles are turned
             // off. The draw happens either way.
             int i = Campaign.random.Next(6);
-            if (!_settings.Nonightbattles && i == 0)
+            if (!settings.Nonightbattles && i == 0)
                 isNight = true;
 
             // The angle runs from 12 to 167 degrees. Below 45 is morning, above 135 is evening and
@@ -98,7 +98,7 @@ namespace CampaignGenerator
                 ha_diffuse = Color.FromArgb(35, 35, 35);
                 // Night ambience is added only outside season 1 and region 3. s below 6 gives a
                 // 60% chance of one of "world/night/00" to "05".
-                if (_map.Season != 1 && !_map.inRegion(3))
+                if (map.Season != 1 && !map.inRegion(3))
                 {
 
                     int s = Campaign.random.Next(10);
@@ -270,7 +270,7 @@ namespace CampaignGenerator
             int rain = 0;
 
             // set rain or snow
-            if (_map.Season == 1 && !_map.inRegion(3))
+            if (map.Season == 1 && !map.inRegion(3))
             {
                 int s = Campaign.random.Next(10);
                 if (s < 3)
@@ -287,19 +287,19 @@ namespace CampaignGenerator
                     rain = Campaign.random.Next(100) + 1;
                 }
             }
-            else if (_map.inRegion(3))
+            else if (map.inRegion(3))
             {
                 // Region 3 is handled here in every season.
-                List<string> _wind = new List<string>();
-                _wind.Add("desert_sandy_wind01");
-                _wind.Add("desert_sandy_wind02");
-                _wind.Add("desert_wind01");
-                _wind.Add("desert_wind02");
-                _wind.Add("desert_wind03");
-                _wind.Add("desert_wind04");
-                _wind.Add("desert_wind05");
-                _wind.Add("desert_wind06");
-                _wind.Add("gutsy_desert_wind01");
+                List<string> winds = new List<string>();
+                winds.Add("desert_sandy_wind01");
+                winds.Add("desert_sandy_wind02");
+                winds.Add("desert_wind01");
+                winds.Add("desert_wind02");
+                winds.Add("desert_wind03");
+                winds.Add("desert_wind04");
+                winds.Add("desert_wind05");
+                winds.Add("desert_wind06");
+                winds.Add("gutsy_desert_wind01");
 
                 soundloop = string.Empty;
 
@@ -319,7 +319,7 @@ namespace CampaignGenerator
                     // Next(9) covers exactly the nine names above, so the list and the bound must
                     // change together.
                     s = Campaign.random.Next(9);
-                    soundloop = "world/desert/" + _wind[s];
+                    soundloop = "world/desert/" + winds[s];
                 }
             }
             else

@@ -924,7 +924,7 @@ namespace CampaignGenerator
                     {
                         _map.Zones = (Zone[])edgeZones.Clone();
 
-                        //Once the newly cloned map is created, it is redrawn for each qedge
+                        //Once the newly cloned map is created, it is redrawn for each edge
                         //to leave out the white rectangle.
                         for (int i = 0; i < 4; i++)
                         {

@@ -73,7 +73,7 @@ namespace CampaignGenerator
             this.btnFolderMission.TabIndex = 5;
             this.btnFolderMission.Text = "...";
             this.btnFolderMission.UseVisualStyleBackColor = true;
-            this.btnFolderMission.Click += new System.EventHandler(this.button1_Click);
+            this.btnFolderMission.Click += new System.EventHandler(this.btnFolderMission_Click);
             // 
             // txtFolderMission
             // 
@@ -93,7 +93,7 @@ namespace CampaignGenerator
             this.btnFolderSave.TabIndex = 8;
             this.btnFolderSave.Text = "...";
             this.btnFolderSave.UseVisualStyleBackColor = true;
-            this.btnFolderSave.Click += new System.EventHandler(this.button2_Click);
+            this.btnFolderSave.Click += new System.EventHandler(this.btnFolderSave_Click);
             // 
             // txtFolderSave
             // 

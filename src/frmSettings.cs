@@ -35,7 +35,7 @@ namespace CampaignGenerator
 
             this.txtFolderGame.Text = this.folderBrowser.SelectedPath;
         }
-        private void button1_Click(object sender, EventArgs e)
+        private void btnFolderMission_Click(object sender, EventArgs e)
         {
             this.folderBrowser.SelectedPath = this.txtFolderMission.Text;
             this.folderBrowser.Description = "Select the Campaign mod mission folder";
@@ -43,7 +43,7 @@ namespace CampaignGenerator
 
             this.txtFolderMission.Text = this.folderBrowser.SelectedPath;
         }
-        private void button2_Click(object sender, EventArgs e)
+        private void btnFolderSave_Click(object sender, EventArgs e)
         {
             this.folderBrowser.SelectedPath = this.txtFolderSave.Text;
             this.folderBrowser.Description = "Select the Campaign save folder";
@@ -140,11 +140,11 @@ namespace CampaignGenerator
             {
                 string fullpath = this.openFileDialog.FileName;
 
-                // The map is built with an empty unit list; only the map file and the game folder
-                // are given here.
-                List<string> units = new List<string>();
+                // The map is built with an empty pak file list; only the map file and the game
+                // folder are given here.
+                List<string> pakfiles = new List<string>();
 
-                Map newmap = new Map(fullpath, this.txtFolderGame.Text, units);
+                Map newmap = new Map(fullpath, this.txtFolderGame.Text, pakfiles);
                 newmap.MapFilename = fullpath;
 
                 //load map
@@ -157,19 +157,19 @@ namespace CampaignGenerator
                 // file.
                 if (File.Exists(mapfile))
                 {
-                    FileHandlerXML fileHander = new FileHandlerXML(mapfile);
-                    fileHander.ReadXML();
-                    fileHander.WriteMap(newmap);
-                    fileHander.WriteXML();
+                    FileHandlerXML fileHandler = new FileHandlerXML(mapfile);
+                    fileHandler.ReadXML();
+                    fileHandler.WriteMap(newmap);
+                    fileHandler.WriteXML();
                 }
                 else
                 {
                     // With no file yet, the "maps" root has to be written before WriteMap so the
                     // map has a parent element.
-                    FileHandlerXML fileHander = new FileHandlerXML(mapfile);
-                    fileHander.WriteRoot("maps");
-                    fileHander.WriteMap(newmap);
-                    fileHander.WriteXML();
+                    FileHandlerXML fileHandler = new FileHandlerXML(mapfile);
+                    fileHandler.WriteRoot("maps");
+                    fileHandler.WriteMap(newmap);
+                    fileHandler.WriteXML();
                 }
             }
         }
