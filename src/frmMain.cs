@@ -80,31 +80,31 @@ namespace CampaignGenerator
             
             Logger.WriteToLog("Starting DCG version " + _version);
             Logger.WriteToLog("Loading xml data");
-            FileHandlerXML _filereader;
+            FileHandlerXML filereader;
             foreach (String file in Directory.GetFiles(Application.StartupPath, @"Nations*.xml"))
             {
-                _filereader = new FileHandlerXML(file);
-                _filereader.ReadXML();
-                _filereader.GetNations(_nations);
+                filereader = new FileHandlerXML(file);
+                filereader.ReadXML();
+                filereader.GetNations(_nations);
             }
 
             foreach (String file in Directory.GetFiles(Application.StartupPath, @"Vehicles*.xml"))
             {
-                _filereader = new FileHandlerXML(file);
-                _filereader.ReadXML();
-                _vehicletypes.AddRange(_filereader.GetEntityTypes(@"/vehicles/vehicle"));
+                filereader = new FileHandlerXML(file);
+                filereader.ReadXML();
+                _vehicletypes.AddRange(filereader.GetEntityTypes(@"/vehicles/vehicle"));
             }
             foreach (String file in Directory.GetFiles(Application.StartupPath, @"Squads*.xml"))
             {
-                _filereader = new FileHandlerXML(file);
-                _filereader.ReadXML();
-                _squadtypes.AddRange(_filereader.GetEntityTypes(@"/squads/squad"));
+                filereader = new FileHandlerXML(file);
+                filereader.ReadXML();
+                _squadtypes.AddRange(filereader.GetEntityTypes(@"/squads/squad"));
             }
             foreach (String file in Directory.GetFiles(Application.StartupPath, @"Humans*.xml"))
             {
-                _filereader = new FileHandlerXML(file);
-                _filereader.ReadXML();
-                _humantypes.AddRange(_filereader.GetEntityTypes(@"/humans/human"));
+                filereader = new FileHandlerXML(file);
+                filereader.ReadXML();
+                _humantypes.AddRange(filereader.GetEntityTypes(@"/humans/human"));
             }
 
             // First time here, load settings.
@@ -183,31 +183,31 @@ namespace CampaignGenerator
                 imgList.ColorDepth = ColorDepth.Depth32Bit;
                 for (int i = 0; i < _vehicletypes.Count; i++)
                 {
-                    EntityType tmp = _vehicletypes[i];
-                    String path = Application.StartupPath + @"\icon\" + tmp.type + @"_01.dds";
-                    if (tmp.icon != null && !File.Exists(path))
+                    EntityType entityType = _vehicletypes[i];
+                    String path = Application.StartupPath + @"\icon\" + entityType.type + @"_01.dds";
+                    if (entityType.icon != null && !File.Exists(path))
                     {
-                        File.Copy(Application.StartupPath + @"\" + tmp.icon, path);
+                        File.Copy(Application.StartupPath + @"\" + entityType.icon, path);
                     }
                     Bitmap newimage = ImageHandler.LoadBitmap(path);
                     if (newimage != null)
-                        imgList.Images.Add(tmp.type, newimage);
+                        imgList.Images.Add(entityType.type, newimage);
                 }
                 for (int i = 0; i < _humantypes.Count; i++)
                 {
-                    EntityType tmp = _humantypes[i];
-                    String path = Application.StartupPath + @"\" + tmp.icon;
+                    EntityType entityType = _humantypes[i];
+                    String path = Application.StartupPath + @"\" + entityType.icon;
                     Bitmap newimage = ImageHandler.LoadBitmap(path);
                     if (newimage != null)
-                        imgList.Images.Add(tmp.type, newimage);
+                        imgList.Images.Add(entityType.type, newimage);
                 }
                 for (int i = 0; i < _squadtypes.Count; i++)
                 {
-                    EntityType tmp = _squadtypes[i];
-                    String path = Application.StartupPath + @"\" + tmp.icon;
+                    EntityType entityType = _squadtypes[i];
+                    String path = Application.StartupPath + @"\" + entityType.icon;
                     Bitmap newimage = ImageHandler.LoadBitmap(path);
                     if (newimage != null)
-                        imgList.Images.Add(tmp.name, newimage);
+                        imgList.Images.Add(entityType.name, newimage);
 
                 }
             }
