@@ -177,7 +177,8 @@ namespace CampaignGenerator
         /// <summary>
         /// The attacker that wins takes the map and the defenders there fall back to a
         /// neighbouring map of their own; an attacker that loses goes back. Every other attack of
-        /// the turn is not fought and goes back too.
+        /// the turn is not fought and goes back too, and falls back from there if the other side
+        /// now holds that map.
         /// </summary>
         private void ApplyBattleResult(bool victory)
         {
@@ -209,8 +210,9 @@ namespace CampaignGenerator
                 if (!unit.IsHalted)
                 {
                     unit.Position = unit.Origin;
+                    current = unit.getCurrentMap(_currentoperation);
                 }
-                else
+                if (current.Owner != unit.Owner)
                 {
                     foreach (MapThumbnail neighbour in current.GetAdjacentMapThumbnails(getOperationMaps()))
                     {

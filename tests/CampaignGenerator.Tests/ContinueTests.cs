@@ -85,6 +85,31 @@ namespace CampaignGenerator.Tests
         }
 
         [Fact]
+        public void AnEnemyUnitThatAttackedElsewhereFromTheMapWon_FallsBackToAMapOfItsOwn()
+        {
+            Campaign campaign = ProgramFolder.NewCampaign(ProgramFolder.LoadSettings(), "CoastalPush.xml", new DateTime(1942, 3, 1));
+            campaign.GenerateNewMissionAndCalculateVictory();
+            Operation operation = campaign.CurrentOperation;
+            Unit own = ProgramFolder.FindUnit(operation, "Task Force");
+            Unit enemy = ProgramFolder.FindUnit(operation, "Coast Division");
+            operation.DeployUnits();
+            operation.moveUnitTo(own, new Point(1, 1));
+            // The Coast Division leaves Beachhead for the player's other map beside it.
+            enemy.Position = own.Origin.X == 0 ? new Point(1, 0) : new Point(0, 1);
+            operation.ResolveDoubleAttacks();
+            Assert.Null(campaign.AddMap());
+            campaign.MissionData.AddNewUnits();
+            campaign.MissionData.PositionEntities();
+            campaign.WriteMission();
+            GameStandIn.Game.Battle(ProgramFolder.Game, ProgramFolder.SaveFolder, true, 0);
+
+            Assert.False(campaign.GenerateNewMissionAndCalculateVictory());
+
+            Assert.Equal(0, ProgramFolder.MapAt(operation, 1, 1).Owner);
+            Assert.Equal(new Point(2, 1), enemy.Position);
+        }
+
+        [Fact]
         public void WithFuelAndAmmoConsumption_InventoriesComeBackUnderTheNewIdsWithTheFuelLeft()
         {
             Settings settings = ProgramFolder.LoadSettings();
