@@ -35,7 +35,8 @@ namespace GameStandIn
         /// <summary>
         /// Zips the files kept beside this program into resource/game.pak, makes the mod's mission
         /// and environment folders and a save folder, and enters the game folder in the registry
-        /// under the given display name, unless that is null.
+        /// under the given display name, unless that is null. A battle already in the mission
+        /// folder stays; where there is none, an empty one on riverford is laid out.
         /// </summary>
         public static void Install(string gamefolder, string displayName)
         {
@@ -57,8 +58,14 @@ namespace GameStandIn
             }
             string mission = Path.Combine(gamefolder, MissionFolder);
             Directory.CreateDirectory(mission);
-            File.Copy(Path.Combine(pak, "map/single/riverford/map"), Path.Combine(mission, "map"), true);
-            File.WriteAllText(Path.Combine(mission, "0.mi"), "{mission\n}\n");
+            if (!File.Exists(Path.Combine(mission, "map")))
+            {
+                File.Copy(Path.Combine(pak, "map/single/riverford/map"), Path.Combine(mission, "map"));
+            }
+            if (!File.Exists(Path.Combine(mission, "0.mi")))
+            {
+                File.WriteAllText(Path.Combine(mission, "0.mi"), "{mission\n}\n");
+            }
             Directory.CreateDirectory(Path.Combine(gamefolder, EnvironmentFolder));
             Directory.CreateDirectory(Path.Combine(gamefolder, "save"));
             if (displayName == null)
